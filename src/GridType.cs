@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether a grid is laid out by rows or by columns.
+/// </summary>
+public enum GridType
+{
+	RowBased,
+	ColumnBased
+}

@@ -1,0 +1,128 @@
+using UnityEngine;
+using iGUI;
+
+
+/// <summary>
+/// Shop screen controller; item rows are matched to their data by index, so itemObjectList and
+/// itemList must stay in the same order.
+/// </summary>
+public class iGUICode_QublerCnr : MonoBehaviour {
+
+	[HideInInspector] public iGUIButton button1;
+	[HideInInspector] public iGUILabel qBuxLabel;
+	[HideInInspector] public iGUIImage image1;
+	[HideInInspector] public iGUIListBox listBox2;
+	[HideInInspector] public iGUIButton buyButton;
+	[HideInInspector] public iGUIListBox listBox1;
+	[HideInInspector] public iGUIRoot root1;
+
+	/// <summary>
+	/// Set in Awake, so the last screen to wake is the one getInstance returns.
+	/// </summary>
+	private static iGUICode_QublerCnr instance = null;
+	void Awake() {
+		instance = this;
+	}
+
+	public static iGUICode_QublerCnr getInstance() {
+		return instance;
+	}
+	
+
+	public void buyButton_Click(iGUIButton caller) {
+		for(int i = 0; i < ShopInterface.instance.itemObjectList.Count ; i++)
+		{
+			// Cost must be strictly less than the balance, so an item costing exactly the current
+			// QBux cannot be bought.
+			if(ShopInterface.instance.itemObjectList[i] == caller.transform.parent.gameObject && ShopInterface.instance.currentQBux > ShopInterface.instance.itemList[i].itemCost && !ShopInterface.instance.itemList[i].itemOwned)
+			{
+				ShopInterface.instance.currentQBux -= ShopInterface.instance.itemList[i].itemCost;
+				ShopInterface.instance.itemList[i].itemOwned = true;
+				iGUIButton[] GUIButton;
+				GUIButton = ShopInterface.instance.itemObjectList[i].GetComponentsInChildren<iGUIButton>();
+				foreach (var button in GUIButton)
+				{
+					if(button.variableName.Equals("buyButton"))
+					{
+						button.label.text = "Owned";
+					}
+				}
+				// Ownership is saved per item ID, so IDs must stay stable across builds to keep
+				// purchases.
+				PlayerPrefsX.SetBool("itemID" + ShopInterface.instance.itemList[i].itemID ,true);
+				Debug.Log ("Just bought_itemID" + ShopInterface.instance.itemList[i].itemID);
+			}
+		}
+
+	}
+
+	public void equipButton_Click(iGUIButton caller) {
+		ShopInterface instance = ShopInterface.instance;
+
+		for(int j = 0; j < instance.itemObjectList.Count ; j++)
+		{
+			if(instance.itemObjectList[j] == caller.transform.parent.gameObject && instance.itemList[j].itemOwned)
+			{
+				//Equip item
+				if(!instance.itemList[j].itemEquipped.Equals(instance.currentQublerNumber))
+				{
+					iGUIImage[] GUIImage;
+					GUIImage = ShopInterface.instance.itemObjectList[j].GetComponentsInChildren<iGUIImage>();
+					foreach (var image in GUIImage)
+					{
+						if(image.variableName.Equals("equipIcon"))
+						{
+							image.image = ShopInterface.instance.equipTexture[1];
+							instance.itemList[j].itemEquipped = instance.currentQublerNumber;
+							// The saved value is the Qubler number, so equipping again for another
+							// Qubler overwrites it.
+							PlayerPrefs.SetInt("itemIDEquppied" + instance.itemList[j].itemID ,instance.currentQublerNumber);
+						}
+					}
+				}
+				//UnEquip item
+				else
+				{
+					iGUIImage[] GUIImage;
+					GUIImage = ShopInterface.instance.itemObjectList[j].GetComponentsInChildren<iGUIImage>();
+					foreach (var image in GUIImage)
+					{
+						if(image.variableName.Equals("equipIcon"))
+						{
+							image.image = ShopInterface.instance.equipTexture[0];
+							instance.itemList[j].itemEquipped = 0;
+							PlayerPrefs.SetInt("itemIDEquppied" + instance.itemList[j].itemID ,0);
+						}
+					}
+				}
+
+			}
+		}
+		
+	}
+
+
+	public void PopulateNewCatorgory (int cat)
+	{
+		// The list is cleared before regenerating so rows from the previous category do not
+		// remain.
+		listBox1.removeAll ();
+		ShopInterface.instance.GenorateShopList (cat);
+		ShopInterface.instance.RefreshShopItems ();
+		// A tiny empty container is appended after the items, placed last in the list.
+		iGUIContainer container = listBox1.addElement<iGUIContainer>(new Rect (0, 0, 0.01f, 0.01f));
+	}
+
+	public void cat1Button_Click(iGUIButton caller) {
+		ShopInterface.instance.currentCatorgory = ShopInterface.shopCatorgory.Head;
+		// currentCatNumber must match the number passed to PopulateNewCatorgory.
+		ShopInterface.instance.currentCatNumber = 1;
+		PopulateNewCatorgory (1);
+	}
+
+	public void cat2Button_Click(iGUIButton caller) {
+		ShopInterface.instance.currentCatorgory = ShopInterface.shopCatorgory.Feet;
+		ShopInterface.instance.currentCatNumber = 2;
+		PopulateNewCatorgory (2);
+	}
+}
