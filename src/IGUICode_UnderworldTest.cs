@@ -167,8 +167,8 @@ public class iGUICode_UnderworldTest : MonoBehaviour {
 	private IEnumerator PlayButton()
 	{
 		yield return new WaitForSeconds(0.5f);
-		int world = SlideManager.instance.planetNumber;
-		int level = SlideManager.instance.levelSelected;
+		int world = UnderworldManager.instance.planetNumber;
+		int level = UnderworldManager.instance.levelSelected;
 		
 		PlayerPrefs.SetInt("World", world);
 		PlayerPrefs.SetInt("Level", level);
