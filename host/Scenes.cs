@@ -155,6 +155,8 @@ public static class Scenes
 		qbux.enableAnimation = new iGUIAction[] { new iGUIAction(), new iGUIAction(), new iGUIAction(), new iGUIAction() };
 		qbux.style.fontSize = 40;
 		Element<iGUILabel>("levelProgressionLabel").style.fontSize = 100;
+		// The help, fail, comet cost and ship windows are hidden in the scene until the game opens them.
+		foreach (string w in new[] { "helpWindow", "levelSummaryFail", "areyousureContainer", "shipSummaryWindow" }) Element<iGUIContainer>(w).enabled = false;
 	}
 
 	static GameObject[] Icicles(string name, float y)

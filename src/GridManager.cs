@@ -436,6 +436,8 @@ public class GridManager : MonoBehaviour
         shipContainer.transform.position = guiShipLocation.transform.position + new Vector3(-4.5f, 2.5f, 0f);
         
         AudioController.Play("rocketLand1");
+        SpawnBackground();
+        StartCoroutine(SpawnQubler(PlayerPrefs.GetInt("QublerLoadout_Slot1", 1)));
         GridMouseInput.Instance.QublerSkillUsed = false;
         qBilityWakeUpTime = Random.Range(5, 15f);
 

@@ -25,9 +25,10 @@ public class Metrics : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The body is empty, so calls record no level results.
+	/// Appends one comma-separated line of the level's results to levelMetrics.txt.
 	/// </summary>
 	public void FinishLevelMetric( int world, int level, float timeTaken, int stars, int qbuxEarned, int qbilityChosen, int qbilityUsed ){
+		System.IO.File.AppendAllText(filePath, string.Join(",", world, level, timeTaken.ToString(System.Globalization.CultureInfo.InvariantCulture), stars, qbuxEarned, qbilityChosen, qbilityUsed) + "\n");
 	}
 	
 }

@@ -63,7 +63,7 @@ namespace UnityEngine
 		public static string persistentDataPath
 		{
 			get { return dataPath ?? Path.Combine(AppContext.BaseDirectory, "data"); }
-			set { dataPath = value; PlayerPrefs.Reload(); }
+			set { dataPath = value; Directory.CreateDirectory(value); PlayerPrefs.Reload(); }
 		}
 		public static string loadedLevelName { get { return Engine.loadedScene; } }
 
