@@ -126,7 +126,7 @@ public static class Scenes
 	{
 		GameObject manager = Obj("GridManager", typeof(GridManager), typeof(iGUICode_GridTest), typeof(Metrics), typeof(DataMaster));
 		GridManager gm = Get<GridManager>(manager);
-		Obj("Grid", typeof(GridSpawn), typeof(GridMouseInput));
+		Get<GridSpawn>(Obj("Grid", typeof(GridSpawn), typeof(GridMouseInput))).contentSprites = new Sprite[6];
 		Camera.main.transform.position = new Vector3(3.5f, 3.5f, -10);
 
 		gm.qublerSkills = new GameObject[3];
@@ -223,7 +223,13 @@ public static class Scenes
 				Match match = handler.Match(m.Name);
 				ParameterInfo[] ps = m.GetParameters();
 				if (match.Success && ps.Length == 1 && typeof(iGUIElement).IsAssignableFrom(ps[0].ParameterType))
-					Element(match.Groups[1].Value, ps[0].ParameterType);
+				{
+					iGUIElement e = Element(match.Groups[1].Value, ps[0].ParameterType);
+					// Clicks dispatch by the handler's spelling; of two handlers differing only in case
+					// (loadout1Button, Loadout1Button), the element keeps the one it answers to already.
+					if (!c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(h => handler.Match(h.Name).Groups[1].Value == e.variableName))
+						e.variableName = match.Groups[1].Value;
+				}
 			}
 		}
 	}
