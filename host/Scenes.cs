@@ -120,6 +120,8 @@ public static class Scenes
 		Child(cometText, "CometLevel", typeof(MeshRenderer), typeof(TextMesh));
 
 		sm.UnderWorldPrefab = Prefab("UnderWorldPrefab", typeof(UnderworldManager), typeof(iGUICode_UnderworldTest), typeof(SlideManager), typeof(UnderworldInput));
+		// The level map's iGUI comes with that prefab, so its levelSummary_Init has closed the summary.
+		Element<iGUIContainer>("levelSummary").enabled = false;
 	}
 
 	static void GridTest()

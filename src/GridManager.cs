@@ -729,6 +729,8 @@ public class GridManager : MonoBehaviour
                 // Example: after level 4 the player needs at least 8 stars in this world.
                 if (starSum >= ((level + 1) * 2) - 2)
                 {
+                    // Markers count from 0, so the next level's marker index is this level.
+                    PlayerPrefs.SetInt("LevelLocked_" + world + "_" + level, 1);
                     iGUICode_GridTest.getInstance().playNext.setEnabled(true);
                     iGUICode_GridTest.getInstance().nextLeveImage.setEnabled(true);
                     iGUICode_GridTest.getInstance().moreStarsImage.setEnabled(false);
