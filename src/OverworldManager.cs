@@ -101,9 +101,9 @@ public class OverworldManager : MonoBehaviour {
 
 		cacheSmoothValue = menu_Planets_imgDisplay.swipeCtrl.smoothValue.x;
 	
-		world1StarCount = PlayerPrefs.GetInt("World1Stars");
-		world2StarCount = PlayerPrefs.GetInt("World2Stars");
-		world3StarCount = PlayerPrefs.GetInt("World3Stars");
+		world1StarCount = PlayerPrefs.GetInt("World1_Stars");
+		world2StarCount = PlayerPrefs.GetInt("World2_Stars");
+		world3StarCount = PlayerPrefs.GetInt("World3_Stars");
 		
 		menu_Planets_guidepth = -3;
 		menu_Planets_parralexSpeed = 1;
@@ -315,8 +315,8 @@ public class OverworldManager : MonoBehaviour {
 			{
 				calculateCache = true;
 
-				// Labels for worlds 2 and 3 use world3StarCount and world 1's star total.
-				totalStars.label.text = world3StarCount.ToString() + " / " + LevelGenerator.GetStarAmount(1);
+				// Each world's label shows its own stars against its own total.
+				totalStars.label.text = world2StarCount.ToString() + " / " + LevelGenerator.GetStarAmount(2);
 
 				if(GUI.Button(new Rect(Screen.width/2 - (Screen.width/3)/2, Screen.height/2 - (Screen.width/3)/2,Screen.width/3, Screen.width/3), "World 2"))
 					if (SceneManager.instance.unlockedWorlds >= 1)
@@ -335,7 +335,7 @@ public class OverworldManager : MonoBehaviour {
 			{
 				calculateCache = true;
 
-				totalStars.label.text = world3StarCount.ToString() + " / " + LevelGenerator.GetStarAmount(1);
+				totalStars.label.text = world3StarCount.ToString() + " / " + LevelGenerator.GetStarAmount(3);
 
 				if(GUI.Button(new Rect(Screen.width/2 - (Screen.width/3)/2, Screen.height/2 - (Screen.width/3)/2,Screen.width/3, Screen.width/3), "World 3"))
 					if (SceneManager.instance.unlockedWorlds >= 2)
