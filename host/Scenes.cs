@@ -106,6 +106,8 @@ public static class Scenes
 		mm.qubRunObj = runner.transform;
 		mm.qubFaceBookObj = Child(runner, "qubFaceBookObj", typeof(SpriteRenderer)).transform;
 		mm.qubRunJTime = 3;
+		// The quit and credits windows are hidden in the scene until the game opens them.
+		Element<iGUIContainer>("quitWindow").enabled = Element<iGUIContainer>("creditsWindow").enabled = false;
 
 		GameObject over = sm.OverWorld = Obj("OverWorld", typeof(OverworldManager), typeof(iGUICode_Overworld));
 		OverworldManager om = Get<OverworldManager>(over);
@@ -177,6 +179,8 @@ public static class Scenes
 		GameObject shop = Obj("Shop", typeof(ImageDisplayXYHorizontal), typeof(SwipeControlXY), typeof(ShopInterface), typeof(iGUICode_QublerCnr));
 		Get<SwipeControlXY>(shop).maxValue = new Vector2(3, 0);
 		Get<ShopInterface>(shop).qublerSelectionImgDisplay = Get<ImageDisplayXYHorizontal>(shop);
+		// The rows live in the list box, so its removeAll clears them when a list is rebuilt.
+		Get<ShopInterface>(shop).shopItemContainer = Element<iGUIListBox>("listBox1").gameObject;
 	}
 
 	/// <summary>The scene's iGUI element of that name and type, made on first use (names ignore case).</summary>

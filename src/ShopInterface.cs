@@ -125,6 +125,8 @@ public void RefreshShopItems()
 		GameObject spawnObj = Instantiate(Resources.Load("shopItem"))as GameObject;
 		itemObjectList.Add(spawnObj);
 		spawnObj.name = itemList[i].itemName;
+		// Who wears the item is read from the save (0 when none), so the first equip tap equips.
+		itemList[i].itemEquipped = PlayerPrefs.GetInt("itemIDEquppied"+itemList[i].itemID);
 
 		iGUILabel[] theLabels = spawnObj.GetComponentsInChildren<iGUILabel>();
 
