@@ -7,7 +7,6 @@ using Xunit;
 
 public class MenuTests : Play
 {
-	// PlayerPrefs stay cached across tests; start each test on an empty save.
 
 	static string Output(params string[] lines)
 	{

@@ -5,7 +5,6 @@ using Xunit;
 
 public class ShopTests : Play
 {
-	// PlayerPrefs stay cached across tests; start each test on an empty save.
 
 	static string[] Texts(string name)
 	{
