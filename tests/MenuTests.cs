@@ -7,7 +7,6 @@ using Xunit;
 
 public class MenuTests : Play
 {
-
 	static string Output(params string[] lines)
 	{
 		TextWriter old = Console.Out;

@@ -5,7 +5,6 @@ using Xunit;
 
 public class ShopTests : Play
 {
-
 	static string[] Texts(string name)
 	{
 		return Object.FindObjectsOfType<iGUILabel>().Where(e => e.variableName == name).Select(e => e.label.text).ToArray();

@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal class Routine
 		{
 			public MonoBehaviour owner;
-			public string name;
 			public Stack<IEnumerator> stack = new Stack<IEnumerator>();
 			public object waitFor;
 			public float resumeAt;
@@ -179,7 +178,7 @@ namespace UnityEngine
 			try
 			{
 				object result = m.Invoke(target, args);
-				if (result is IEnumerator && target is MonoBehaviour) StartCoroutine((MonoBehaviour)target, (IEnumerator)result, name);
+				if (result is IEnumerator && target is MonoBehaviour) StartCoroutine((MonoBehaviour)target, (IEnumerator)result);
 			}
 			catch (TargetInvocationException e) { Report(e.InnerException); }
 			return true;
@@ -198,14 +197,14 @@ namespace UnityEngine
 			Console.WriteLine("[exception] " + e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner.gameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return new Coroutine { done = true };
 			}
-			Routine r = new Routine { owner = owner, name = name };
+			Routine r = new Routine { owner = owner };
 			r.stack.Push(routine);
 			routines.Add(r);
 			Step(r);
@@ -263,7 +262,6 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(parent == null ? source.name + "(Clone)" : source.name);
 			copy.tag = source.tag;
-			copy.layer = source.layer;
 			copy.SetActiveSilently(source.activeSelf);
 			map[source] = copy;
 			map[source.transform] = copy.transform;

@@ -35,7 +35,6 @@ namespace UnityEngine
 			Object copy = Engine.Clone(original, go => { go.transform.position = position; go.transform.eulerAngles = rotation.eulerAngles; });
 			return copy;
 		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
 
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -57,7 +56,6 @@ namespace UnityEngine
 		internal bool isAsset;
 		bool active = true;
 		public string tag = "Untagged";
-		public int layer;
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 
@@ -152,7 +150,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>World position is the parent's position plus the local one; rotation and scale are not inherited.</summary>
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
@@ -168,10 +166,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
 		public Quaternion rotation { get { return Quaternion.Euler(localEulerAngles.x, localEulerAngles.y, localEulerAngles.z); } set { localEulerAngles = value.eulerAngles; } }
 		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
-		public Transform Find(string n) { return children.FirstOrDefault(c => c.name == n); }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -197,16 +191,14 @@ namespace UnityEngine
 
 		public static void print(object message) { Debug.Log(message); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName)
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName, 0);
-			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
+			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
 		}
-		public void StopCoroutine(string methodName) { Engine.routines.RemoveAll(r => r.owner == this && r.name == methodName); }
 		public void StopAllCoroutines() { Engine.routines.RemoveAll(r => r.owner == this); }
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Pending { owner = this, name = methodName, time = Time.time + time }); }
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
 	}
 
 	public class YieldInstruction { }

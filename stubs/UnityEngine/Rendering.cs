@@ -53,7 +53,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5;
-		public bool orthographic = true;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera"); } }
 

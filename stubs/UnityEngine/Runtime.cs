@@ -45,7 +45,6 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return keys.Contains(key); }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && tapped; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && tapped; }
 		internal static void EndFrame() { keys.Clear(); tapped = false; }
 	}
 
@@ -108,7 +107,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Console.WriteLine("[warning] " + message); }
 		public static void LogError(object message) { Console.WriteLine("[error] " + message); }
 	}
 
@@ -146,7 +144,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Values[key] = value; }
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); }
 		/// <summary>Not a Unity member: every key and value, for the host's prefs command.</summary>
 		public static IEnumerable<KeyValuePair<string, object>> All() { return Values.OrderBy(p => p.Key, StringComparer.Ordinal); }
