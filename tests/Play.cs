@@ -21,6 +21,7 @@ public abstract class Play : IDisposable
 			else if (p.value is float) PlayerPrefs.SetFloat(p.key, (float)p.value);
 			else PlayerPrefs.SetString(p.key, (string)p.value);
 		PlayerPrefs.Save();
+		AudioController.StopAll();
 		AudioController.played.Clear();
 		Scenes.Boot(scene, data, 1, 1080, 1920);
 	}
