@@ -174,13 +174,8 @@ public static class LevelGenerator
 		if (level < 1)
 			level = 1;
 
-		int crystals = 3 + System.Math.Min(level, 18) / 2;
-		if (crystals > CometMaxCrystals)
-			crystals = CometMaxCrystals;
-
-		int bombs = System.Math.Min(level, 24) / 3;
-		if (bombs > CometMaxBombs)
-			bombs = CometMaxBombs;
+		int crystals = System.Math.Min(3 + level / 2, CometMaxCrystals);
+		int bombs = System.Math.Min(level / 3, CometMaxBombs);
 
 		Level result = new Level();
 		result.Crystals = crystals;
