@@ -37,8 +37,7 @@ public static ShopInterface instance;
 void Awake()
 {
 	instance = this;
-	// The balance is set to 5000 on every load, with no saved value read.
-	currentQBux = 5000;
+	currentQBux = PlayerPrefs.GetInt("Qbux", 0);
 }
 
 void Start () 

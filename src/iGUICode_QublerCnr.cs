@@ -32,11 +32,10 @@ public class iGUICode_QublerCnr : MonoBehaviour {
 	public void buyButton_Click(iGUIButton caller) {
 		for(int i = 0; i < ShopInterface.instance.itemObjectList.Count ; i++)
 		{
-			// Cost must be strictly less than the balance, so an item costing exactly the current
-			// QBux cannot be bought.
-			if(ShopInterface.instance.itemObjectList[i] == caller.transform.parent.gameObject && ShopInterface.instance.currentQBux > ShopInterface.instance.itemList[i].itemCost && !ShopInterface.instance.itemList[i].itemOwned)
+			if(ShopInterface.instance.itemObjectList[i] == caller.transform.parent.gameObject && ShopInterface.instance.currentQBux >= ShopInterface.instance.itemList[i].itemCost && !ShopInterface.instance.itemList[i].itemOwned)
 			{
 				ShopInterface.instance.currentQBux -= ShopInterface.instance.itemList[i].itemCost;
+				PlayerPrefs.SetInt("Qbux", ShopInterface.instance.currentQBux);
 				ShopInterface.instance.itemList[i].itemOwned = true;
 				iGUIButton[] GUIButton;
 				GUIButton = ShopInterface.instance.itemObjectList[i].GetComponentsInChildren<iGUIButton>();

@@ -19,23 +19,27 @@ public class ShopTests : Play
 	static string Icon(string item) { Texture t = In(item, "equipIcon").image; return t == null ? null : t.name; }
 
 	[Fact]
-	public void ListsTheHatsBuysCheaperOnesKeepsThemAndListsTheFeet()
+	public void ListsTheHatsBuysFromTheSavedBalanceKeepsBothAndListsTheFeet()
 	{
-		Start("QublerCnr");
+		Start("QublerCnr", ("Qbux", 589));
 		Run("wait 0.1");
 		Assert.Equal(new[] { "Hat1", "Hat2", "Hat3", "Hat4", "Hat5" }, Texts("nameLabel"));
 		Assert.Equal(new[] { "MadHat", "not a hat", "Helmet really", "ok Hat", "MadderHat" }, Texts("descLabel"));
 		Assert.Equal(new[] { "544", "633", "5474", "345", "45" }, Texts("costLabel"));
-		Assert.Equal("5000", Text("qBuxLabel"));
-		Run("click buyButton 6", "wait 0.1");
-		Assert.Equal("Owned", In("Hat5", "buyButton").label.text);
-		Assert.Equal("4955", Text("qBuxLabel"));
+		Assert.Equal("589", Text("qBuxLabel"));
+		Run("click buyButton 2", "wait 0.1");
+		Assert.Equal("Owned", In("Hat1", "buyButton").label.text);
+		Assert.Equal("45", Text("qBuxLabel"));
+		Assert.Equal(45, Pref("Qbux"));
+		In("Hat4", "buyButton").click();
 		In("Hat5", "buyButton").click();
-		In("Hat3", "buyButton").click();
 		Run("wait 0.1");
-		Assert.Equal("4955", Text("qBuxLabel"));
-		Assert.Equal("", In("Hat3", "buyButton").label.text);
-		Assert.Equal(0, Pref("itemID13"));
+		Assert.Equal("", In("Hat4", "buyButton").label.text);
+		Assert.Equal("Owned", In("Hat5", "buyButton").label.text);
+		Assert.Equal("0", Text("qBuxLabel"));
+		Assert.Equal(0, Pref("itemID14"));
+		In("Hat5", "buyButton").click();
+		Assert.Equal(0, Pref("Qbux", -1));
 		Run("click cat2Button", "wait 0.1");
 		Assert.Equal(new[] { "Feet1", "Feet2", "Feet3" }, Texts("nameLabel"));
 		Assert.Equal(new[] { "20", "444", "500" }, Texts("costLabel"));
@@ -44,6 +48,8 @@ public class ShopTests : Play
 		Run("quit");
 		Start("QublerCnr");
 		Run("wait 0.1");
+		Assert.Equal("0", Text("qBuxLabel"));
+		Assert.Equal("Owned", In("Hat1", "buyButton").label.text);
 		Assert.Equal("Owned", In("Hat5", "buyButton").label.text);
 		Assert.Equal("", In("Hat4", "buyButton").label.text);
 	}
