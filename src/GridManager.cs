@@ -470,12 +470,9 @@ public class GridManager : MonoBehaviour
             {
                 meteorTimer -= Time.deltaTime;
 
-                // minutes is total minutes, not minutes within the hour, so it is reset at 60 or
-                // above. Example: 3700 s gives hours 1, minutes 61 forced to 0, seconds 40.
                 float hours = Mathf.Floor(meteorTimer / 3600);
-                float minutes = Mathf.Floor(meteorTimer / 60);
-                // Rounding can give 60 (e.g. 59.6 s), so the next check wraps it to 0.
-                float seconds = Mathf.RoundToInt(meteorTimer % 60);
+                float minutes = Mathf.Floor(meteorTimer / 60) % 60;
+                float seconds = Mathf.Floor(meteorTimer % 60);
 
                 if (minutes >= 60)
                 {

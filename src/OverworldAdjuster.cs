@@ -180,7 +180,7 @@ public class OverworldAdjuster : MonoBehaviour {
 
 		imgSwipeControl.allowInput = true;
 
-		imgSwipeControl.clickEdgeToSwitch = false;
+		imgSwipeControl.clickEdgeToSwitch = true;
 
 		StartCoroutine( fadeWorldIN(world) );
 

@@ -145,12 +145,9 @@ public class OverworldManager : MonoBehaviour {
 		if(!meteorCanPlay)
 		{
 			meteorTimer -= Time.deltaTime;
-			// mins is total minutes, so values of 60 and above are zeroed rather than wrapped; at
-			// 3720 s this shows 01:00:00, not 01:02:00.
 			float hours = Mathf.Floor(meteorTimer / 3600);
-			float mins = Mathf.Floor(meteorTimer / 60);
-			// Rounding can give 60 at the end of a minute; it is shown as 00.
-			float seconds = Mathf.RoundToInt (meteorTimer % 60);
+			float mins = Mathf.Floor(meteorTimer / 60) % 60;
+			float seconds = Mathf.Floor (meteorTimer % 60);
 			
 			if(mins >= 60)
 			{

@@ -246,14 +246,14 @@ sceneNumCache = sceneNum;
 
 
 /// <summary>
-/// Adds up the "W{world}_L{i}_Stars" keys for levels 0 to levelCount-1; a missing level counts as 0
+/// Adds up the "W{world}_L{i}_Stars" keys for levels 1 to levelCount; a missing level counts as 0
 /// and levelCount 0 gives 0.
 /// </summary>
 public int GetWorldStars(int worldNum, int levelCount)
 {
 	int worldTotal = 0;
 
-	for (int i = 0; i<levelCount; i++)
+	for (int i = 1; i<=levelCount; i++)
 	{
 		worldTotal = worldTotal + PlayerPrefs.GetInt("W"+worldNum+"_L"+i+"_Stars",0);
 	}

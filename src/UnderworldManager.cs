@@ -73,6 +73,7 @@ public class UnderworldManager : MonoBehaviour {
         // background loaded above.
         GameObject background = (GameObject)Instantiate(Resources.Load("UnderworldBG")) as GameObject;
         background.transform.position = generationPos;
+        background.transform.parent = transform;
         background.GetComponent<SpriteRenderer>().sprite = _backgroundSprite;
 
         // List order defines the level index: entry i becomes level i+1 and the key suffix "_i" in
@@ -121,6 +122,7 @@ public class UnderworldManager : MonoBehaviour {
         for (int i = 0; i < levelLocations.Count; i++)
         {
             GameObject level = (GameObject)Instantiate(Resources.Load("Level"), levelLocations[i].XYZ(0), transform.rotation) as GameObject;
+            level.transform.parent = transform;
             // Index is zero-based here, so level 1 reads "LevelLocked_<world>_0". A value of 0
             // means locked, including keys never written.
             int levelIsLocked = PlayerPrefs.GetInt("LevelLocked_" + planetNumber + "_" + i);

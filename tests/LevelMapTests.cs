@@ -32,6 +32,7 @@ public class LevelMapTests : Play
 
 		Assert.Equal(0f, XPos("webOWButtonLeft"));
 		Assert.Equal(-5f, XPos("webOWButtonRight"), 3);
+		Assert.Equal(-6.5f, UnderworldManager.instance.levelObjects[0].transform.position.x, 3);
 		for (int i = 0; i < 9; i++) XPos("webOWButtonRight");
 		Assert.Equal(-45f, SlideManager.instance.xPos, 3);
 		Assert.Equal(-40f, XPos("webOWButtonLeft"), 3);

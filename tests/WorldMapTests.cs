@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -9,7 +10,7 @@ public class WorldMapTests : Play
 	[Fact]
 	public void LoadSceneTwoOpensTheMapWithRecomputedTotalsAndEscapeGoesBack()
 	{
-		Start("MenuLoader", ("LoadScene", 2), ("World1_Stars", 99), ("W1_L0_Stars", 3), ("W1_L9_Stars", 2));
+		Start("MenuLoader", ("LoadScene", 2), ("World1_Stars", 99), ("W1_L1_Stars", 3), ("W1_L10_Stars", 2));
 		Run("wait 0.1");
 		Assert.True(Obj("OverWorld").activeSelf);
 		Assert.False(Obj("MainMenu").activeSelf);
@@ -23,9 +24,10 @@ public class WorldMapTests : Play
 	[Fact]
 	public void EachPlanetShowsItsOwnWorldsStarsAgainstItsTotal()
 	{
-		Start("MenuLoader", ("LoadScene", 2), ("W1_L0_Stars", 3), ("W1_L1_Stars", 2), ("W2_L0_Stars", 3), ("W3_L5_Stars", 1));
+		Start("MenuLoader", Enumerable.Range(1, 10).Select(i => ("W1_L" + i + "_Stars", (object)3))
+			.Concat(new (string, object)[] { ("LoadScene", 2), ("W2_L1_Stars", 3), ("W3_L6_Stars", 1) }).ToArray());
 		Run("wait 1");
-		Assert.Equal("5 / 30", Text("totalStars"));
+		Assert.Equal("30 / 30", Text("totalStars"));
 		Run("swipe 1", "wait 1");
 		Assert.Equal("3 / 18", Text("totalStars"));
 		Run("swipe 2", "wait 1");
@@ -56,6 +58,8 @@ public class WorldMapTests : Play
 		Run("wait 8");
 		Assert.True(OverworldAdjuster.instance.worldColor[1] == Color.white);
 		Assert.True(OverworldAdjuster.instance.worldColor[2] == Color.black);
+		Run("tap -4.2 0", "wait 0.1");
+		Assert.Equal(0f, Obj("Planets").GetComponent<SwipeControlXY>().currentValue.x);
 	}
 
 	[Fact]
