@@ -218,8 +218,8 @@ public class GridManager : MonoBehaviour
         // so the help window can be used.
         GridMouseInput.toggleBlockInput = true;
 
-        AudioController.SetCategoryVolume("Music", PlayerPrefs.GetInt("Music"));
-        AudioController.SetCategoryVolume("SFX", PlayerPrefs.GetInt("SFX"));
+        AudioController.SetCategoryVolume("Music", PlayerPrefs.GetInt("Music", 1));
+        AudioController.SetCategoryVolume("SFX", PlayerPrefs.GetInt("SFX", 1));
 
         currentQBux = PlayerPrefs.GetInt("Qbux", 0);
         timerSinceLastAd = PlayerPrefs.GetFloat("AdTimer", 0);
@@ -698,6 +698,7 @@ public class GridManager : MonoBehaviour
                 // numbering.
                 currentCD += (1);
                 PlayerPrefs.SetInt("CometLevel", currentCD);
+                PlayerPrefs.SetInt("Qbux", currentQBux);
                 iGUICode_GridTest.getInstance().timerLabel.enabled = true;
                 iGUICode_GridTest.getInstance().cometProgressionEffect();
                 iGUICode_GridTest.getInstance().cometsummary_levelInfo.label.text = "Success";

@@ -97,8 +97,10 @@ public class GridSpawn : MonoBehaviour
 		if (block.type == BLockTypes.Empty)
 		{
 			gm.GetQBux(block.transform.position);
+			return;
 		}
-		else if (block.type == BLockTypes.Star)
+		gm.GetNoBux(block.transform.position);
+		if (block.type == BLockTypes.Star)
 		{
 			gm.DiscoverCrystal();
 			// In the comet world crystals also pay for the Qubler's ability, up to the 2 it costs.

@@ -499,9 +499,7 @@ public class iGUICode_GridTest : MonoBehaviour
 
 		GridManager.instance.settingsOpen = false;
 
-		// GetInt returns 0 for a missing key, so on a fresh install music starts muted until the
-		// player sets it to 1.
-		if (PlayerPrefs.GetInt("Music").Equals(1))
+		if (PlayerPrefs.GetInt("Music", 1).Equals(1))
 		{
 			GridManager.instance.musicMuted = false;
 		}
@@ -513,9 +511,7 @@ public class iGUICode_GridTest : MonoBehaviour
 
 
 
-		// This follows the same rule as music: a missing key reads as 0, so sound effects start
-		// muted.
-		if (PlayerPrefs.GetInt("SFX").Equals(1))
+		if (PlayerPrefs.GetInt("SFX", 1).Equals(1))
 		{
 			GridManager.instance.soundMuted = false;
 		}
@@ -1249,6 +1245,8 @@ public class iGUICode_GridTest : MonoBehaviour
 						GridManager.instance.guiQubilityDown.SetActive(true);
 
 						GridMouseInput.Instance.ActivateEat();
+
+						toogleLoadout = !toogleLoadout;
 					}
 					else
 					{
@@ -1263,6 +1261,8 @@ public class iGUICode_GridTest : MonoBehaviour
 						GridManager.instance.guiQubilityDown.SetActive(true);
 
 						GridMouseInput.Instance.ActivateEat();
+
+						toogleLoadout = !toogleLoadout;
 					}
 				else
 				{
@@ -1321,12 +1321,11 @@ public class iGUICode_GridTest : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Recharges a used ability for 200 QBux. The check is strictly greater than, so a balance of
-	/// exactly 200 is refused.
+	/// Recharges a used ability for 200 QBux.
 	/// </summary>
 	public void loadOutReload_ClickUp(iGUIButton caller)
 	{
-		if (GridManager.instance.currentQBux > 200)
+		if (GridManager.instance.currentQBux >= 200)
 		{
 			// Play the animation
 			qublerAbAnimator.SetInteger("AbilityState", 3);
@@ -1342,10 +1341,12 @@ public class iGUICode_GridTest : MonoBehaviour
 			}
 			else if (GridManager.instance.loadOutSelection == 2)
 			{
+				GridMouseInput.Instance.ActivateEat();
 				toogleLoadout = !toogleLoadout;
 			}
 			else if (GridManager.instance.loadOutSelection == 3)
 			{
+				GridMouseInput.Instance.ActivateSona();
 				toogleLoadout = !toogleLoadout;
 			}
 
@@ -1733,9 +1734,7 @@ public class iGUICode_GridTest : MonoBehaviour
 			levelProgressionLabel.label.text = (GridManager.instance.level - 1).ToString();
 		}
 
-		// Grows from the current size by cometProgressionFontSize. If the label started at 100 and
-		// shrank to 50, the target is 150, not 100.
-		iTween.ValueTo(gameObject, iTween.Hash("from", levelProgressionLabel.style.fontSize, "to", levelProgressionLabel.style.fontSize + cometProgressionFontSize, "time", 0.5f,
+		iTween.ValueTo(gameObject, iTween.Hash("from", levelProgressionLabel.style.fontSize, "to", cometProgressionFontSize, "time", 0.5f,
 		 "onupdatetarget", gameObject, "onupdate", "tweenOnUpdateCallBack", "easetype", iTween.EaseType.spring));
 
 	}

@@ -31,7 +31,9 @@ public class GridTests : Play
 		Run("wait 0.2");
 		Assert.Equal(2, gm.currentQBux);
 
+		Assert.DoesNotContain(Engine.Objects(), g => g.name == "blockParticles(Clone)");
 		Tap(Find(BLockTypes.Star));
+		Assert.Contains(Engine.Objects(), g => g.name == "blockParticles(Clone)");
 		Assert.Equal(gm.crystalAvailable, gm.guiCrystals[0].image);
 		Assert.NotEqual(gm.StarON, gui.topGuiStar1.image);
 		Tap(Find(BLockTypes.Star));
@@ -95,14 +97,14 @@ public class GridTests : Play
 		Assert.True(gui.qbuxLabel.style.fontSize > 40);
 		Assert.Equal(GridMouseInput.TapTypes.Normal, input.Tap);
 
-		gm.currentQBux = 330;
+		gm.currentQBux = 250;
 		Run("click loadout1Button");
 		Tap(At(3, 3));
 		for (int c = 2; c <= 4; c++)
 			for (int r = 2; r <= 4; r++)
 				Assert.Equal(GridSpawn.Instance.contentSprites[(int)At(c, r).type], At(c, r).GetComponent<SpriteRenderer>().sprite);
 		Assert.False(At(5, 3).revealed);
-		Assert.Equal(280, gm.currentQBux);
+		Assert.Equal(200, gm.currentQBux);
 		Assert.Equal(1, gm._QubilityUseNumber);
 		Assert.Equal(GridMouseInput.TapTypes.Normal, input.Tap);
 		Assert.False(gm.guiQubilityDown.activeSelf);
@@ -111,11 +113,11 @@ public class GridTests : Play
 		Run("click loadout1Button");
 		Tap(At(6, 6));
 		Assert.False(At(6, 6).revealed);
-		Assert.Equal(280, gm.currentQBux);
+		Assert.Equal(200, gm.currentQBux);
 		Run("click loadOutReload");
+		Assert.Equal(0, gm.currentQBux);
 		Tap(At(6, 6));
 		Assert.True(At(6, 6).revealed);
-		Assert.Equal(30, gm.currentQBux);
 		Assert.Equal(2, gm._QubilityUseNumber);
 	}
 
@@ -140,6 +142,8 @@ public class GridTests : Play
 	public void EatenAndFrozenFindsDoNoHarm()
 	{
 		Level(3, 3, ("Qbux", 1000), ("QublerLoadout_Slot1", 2));
+		Run("click loadout1Button", "click loadout1Button");
+		Assert.Equal(GridMouseInput.TapTypes.Normal, input.Tap);
 		Run("click loadout1Button");
 		Block eaten = Find(BLockTypes.Qubloid);
 		Tap(eaten);
@@ -149,13 +153,17 @@ public class GridTests : Play
 		Tap(Find(BLockTypes.Qubloid));
 		Assert.Equal(1, gm.foundQubloids);
 
-		Level(1, 7, ("QublerLoadout_Slot1", 3));
+		Level(1, 7, ("Qbux", 300), ("QublerLoadout_Slot1", 3));
 		Run("click loadout1Button");
 		Block bomb = Find(BLockTypes.Bomb);
 		Tap(bomb);
 		Assert.True(bomb.frozen);
 		Tap(bomb);
 		Assert.False(bomb);
+		Run("click loadOutReload");
+		Block frozen = Find(BLockTypes.Empty);
+		Tap(frozen);
+		Assert.True(frozen.frozen);
 		Assert.False(gui.levelSummaryFail.enabled);
 	}
 }

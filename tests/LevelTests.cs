@@ -33,6 +33,21 @@ public class LevelTests : Play
 	}
 
 	[Fact]
+	public void AFreshSaveKeepsTheVolumesOn()
+	{
+		AudioController.SetCategoryVolume("Music", 1);
+		AudioController.SetCategoryVolume("SFX", 1);
+		TextWriter old = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { Start("GridTest", ("World", 1), ("Level", 3)); Run("wait 0.5", "click button1"); } finally { Console.SetOut(old); }
+		Assert.DoesNotContain("volume Music 0", log.ToString());
+		Assert.DoesNotContain("volume SFX 0", log.ToString());
+		Assert.Equal(1, Pref("Music"));
+		Assert.Equal(1, Pref("SFX"));
+	}
+
+	[Fact]
 	public void WorldThreeStartsWithItsOwnInfoAndNoHelp()
 	{
 		Start("GridTest", ("World", 3), ("Level", 4), ("WorldsUnlocked", 2));
@@ -96,9 +111,14 @@ public class LevelTests : Play
 	[Fact]
 	public void CometWinStoresTheNextCometLevel()
 	{
-		Start("GridTest", ("World", 20), ("CometLevel", 4));
-		Run("wait 0.5", "send GridManager GameOver 1", "wait 0.1");
+		Start("GridTest", ("World", 20), ("CometLevel", 4), ("Qbux", 100));
+		Run("wait 0.5");
+		GridManager.instance.currentQBux += 4;
+		Run("send GridManager GameOver 1", "wait 0.1");
 		Assert.Equal(6, Pref("CometLevel"));
+		Assert.Equal(104, Pref("Qbux"));
+		Run("wait 2.6");
+		Assert.Equal(100, El("levelProgressionLabel").style.fontSize);
 		Assert.Equal("Success", Text("cometsummary_levelInfo"));
 	}
 
