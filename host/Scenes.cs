@@ -106,6 +106,9 @@ public static class Scenes
 		mm.qubRunObj = runner.transform;
 		mm.qubFaceBookObj = Child(runner, "qubFaceBookObj", typeof(SpriteRenderer)).transform;
 		mm.qubRunJTime = 3;
+		// The sidebar's toggles are the menu's own buttons, that iGUICode_MainMenu's handlers answer to.
+		mm.musicMuteButton = Element<iGUIButton>("musicONButton"); mm.musicMuteButtonOFF = Element<iGUIButton>("musicOFFButton");
+		mm.soundMuteButton = Element<iGUIButton>("soundONButton"); mm.soundMuteButtonOFF = Element<iGUIButton>("soundOFFButton");
 		// The quit and credits windows are hidden in the scene until the game opens them.
 		Element<iGUIContainer>("quitWindow").enabled = Element<iGUIContainer>("creditsWindow").enabled = false;
 
@@ -119,7 +122,11 @@ public static class Scenes
 		comet.transform.position = new Vector3(-3, 5, 0);
 		Get<BoxCollider2D>(comet).size = new Vector2(2, 2);
 		GameObject cometText = sm.meteorText = om.meteorTextObj = Child(over, "CometText");
-		Child(cometText, "CometLevel", typeof(MeshRenderer), typeof(TextMesh));
+		// The comet's two texts: its level number (found by the scripts under CometText) and its countdown.
+		om.meteorLevelText = Get<TextMesh>(Child(cometText, "CometLevel", typeof(MeshRenderer), typeof(TextMesh)));
+		om.meteortimerText = Get<TextMesh>(Child(comet, "CometTimer", typeof(MeshRenderer), typeof(TextMesh)));
+		// The comet's windows are hidden in the scene until the game opens them.
+		Element<iGUIContainer>("cometLevelSummary").enabled = Element<iGUIContainer>("areyousureContainer").enabled = Element<iGUIPanel>("meteorUnlockedPanel").enabled = false;
 
 		sm.UnderWorldPrefab = Prefab("UnderWorldPrefab", typeof(UnderworldManager), typeof(iGUICode_UnderworldTest), typeof(SlideManager), typeof(UnderworldInput));
 		// The level map's iGUI comes with that prefab, so its levelSummary_Init has closed the summary.
@@ -130,6 +137,11 @@ public static class Scenes
 	{
 		GameObject manager = Obj("GridManager", typeof(GridManager), typeof(iGUICode_GridTest), typeof(Metrics), typeof(DataMaster));
 		GridManager gm = Get<GridManager>(manager);
+		// The sidebar's buttons are the level's own, that iGUICode_GridTest's handlers answer to.
+		gm.settingsButton = Element<iGUIButton>("button1"); gm.settingsButtonDOWN = Element<iGUIButton>("button9");
+		gm.musicMuteButton = Element<iGUIButton>("button4"); gm.musicMuteButtonOFF = Element<iGUIButton>("button6");
+		gm.soundMuteButton = Element<iGUIButton>("button2"); gm.soundMuteButtonOFF = Element<iGUIButton>("button3");
+		gm.infoButton = Element<iGUIButton>("helpButton"); gm.infoButtonOFF = Element<iGUIButton>("helpButtonOFF");
 		Get<GridSpawn>(Obj("Grid", typeof(GridSpawn), typeof(GridMouseInput))).contentSprites = new Sprite[6];
 		Camera.main.transform.position = new Vector3(3.5f, 3.5f, -10);
 
@@ -159,8 +171,8 @@ public static class Scenes
 		qbux.enableAnimation = new iGUIAction[] { new iGUIAction(), new iGUIAction(), new iGUIAction(), new iGUIAction() };
 		qbux.style.fontSize = 40;
 		Element<iGUILabel>("levelProgressionLabel").style.fontSize = 100;
-		// The help, fail, comet cost and ship windows are hidden in the scene until the game opens them.
-		foreach (string w in new[] { "helpWindow", "levelSummaryFail", "areyousureContainer", "shipSummaryWindow" }) Element<iGUIContainer>(w).enabled = false;
+		// The help, fail, comet cost, ship and Qubler picker windows are hidden in the scene until the game opens them.
+		foreach (string w in new[] { "helpWindow", "levelSummaryFail", "areyousureContainer", "shipSummaryWindow", "qublerContainer" }) Element<iGUIContainer>(w).enabled = false;
 	}
 
 	static GameObject[] Icicles(string name, float y)
@@ -183,18 +195,24 @@ public static class Scenes
 		Get<ShopInterface>(shop).shopItemContainer = Element<iGUIListBox>("listBox1").gameObject;
 	}
 
-	/// <summary>The scene's iGUI element of that name and type, made on first use (names ignore case).</summary>
-	static T Element<T>(string name) where T : iGUIElement { return (T)Element(name, typeof(T)); }
-	static iGUIElement Element(string name, Type type)
+	/// <summary>The scene's iGUI element of that name and type, made on first use. Names ignore case, unless
+	/// the asking script declares both spellings (iGUICode_GridTest's loadout1Button and Loadout1Button).</summary>
+	static T Element<T>(string name) where T : iGUIElement { return (T)Element(name, typeof(T), null); }
+	static iGUIElement Element(string name, Type type, Type script)
 	{
 		if (type == typeof(iGUIRoot)) return root;
-		string key = name.ToLowerInvariant() + "|" + type.Name;
+		string key = name + "|" + type.Name;
 		iGUIElement e;
 		if (!elements.TryGetValue(key, out e))
 		{
-			GameObject go = Child(root.gameObject, name, type);
-			e = (iGUIElement)go.GetComponent(type);
-			e.variableName = name;
+			if (script == null || !script.GetFields(BindingFlags.Instance | BindingFlags.Public).Any(f => f.Name != name && string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase)))
+				e = elements.FirstOrDefault(p => string.Equals(p.Key, key, StringComparison.OrdinalIgnoreCase)).Value;
+			if (e == null)
+			{
+				GameObject go = Child(root.gameObject, name, type);
+				e = (iGUIElement)go.GetComponent(type);
+				e.variableName = name;
+			}
 			elements[key] = e;
 		}
 		return e;
@@ -219,30 +237,25 @@ public static class Scenes
 					if (a == null && arraySizes.TryGetValue(f.Name, out size)) f.SetValue(c, a = Array.CreateInstance(f.FieldType.GetElementType(), size));
 					if (a != null)
 						for (int i = 0; i < a.Length; i++)
-							if (a.GetValue(i) == null) a.SetValue(Placeholder(f.Name + i, f.FieldType.GetElementType(), go), i);
+							if (a.GetValue(i) == null) a.SetValue(Placeholder(f.Name + i, f.FieldType.GetElementType(), go, c.GetType()), i);
 				}
 				else if (value == null || (value is UnityEngine.Object && !(UnityEngine.Object)value))
-					f.SetValue(c, Placeholder(f.Name, f.FieldType, go));
+					f.SetValue(c, Placeholder(f.Name, f.FieldType, go, c.GetType()));
 			}
 			foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			{
 				Match match = handler.Match(m.Name);
 				ParameterInfo[] ps = m.GetParameters();
+				// Clicks dispatch by the handler's spelling (settingsButtonDown_ClickUp for MainMenuManager.settingsButtonDOWN).
 				if (match.Success && ps.Length == 1 && typeof(iGUIElement).IsAssignableFrom(ps[0].ParameterType))
-				{
-					iGUIElement e = Element(match.Groups[1].Value, ps[0].ParameterType);
-					// Clicks dispatch by the handler's spelling; of two handlers differing only in case
-					// (loadout1Button, Loadout1Button), the element keeps the one it answers to already.
-					if (!c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(h => handler.Match(h.Name).Groups[1].Value == e.variableName))
-						e.variableName = match.Groups[1].Value;
-				}
+					Element(match.Groups[1].Value, ps[0].ParameterType, c.GetType()).variableName = match.Groups[1].Value;
 			}
 		}
 	}
 
-	static object Placeholder(string name, Type type, GameObject owner)
+	static object Placeholder(string name, Type type, GameObject owner, Type script)
 	{
-		if (typeof(iGUIElement).IsAssignableFrom(type)) return Element(name, type);
+		if (typeof(iGUIElement).IsAssignableFrom(type)) return Element(name, type, script);
 		if (type == typeof(GameObject)) return Obj(name, typeof(SpriteRenderer));
 		if (type == typeof(Transform)) return Obj(name, typeof(SpriteRenderer)).transform;
 		if (typeof(Texture).IsAssignableFrom(type) || type == typeof(Sprite) || type == typeof(Texture))

@@ -62,7 +62,7 @@ public class GridTests : Play
 		Block bomb = Find(BLockTypes.Bomb);
 		Run("click button1");
 		Tap(bomb);
-		Run("click button9", "key Escape");
+		Run("wait 0.6", "click button9", "key Escape");
 		Tap(bomb);
 		Assert.True(bomb);
 		Run("key Escape");

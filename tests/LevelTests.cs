@@ -30,6 +30,10 @@ public class LevelTests : Play
 		Assert.Equal("100", GridManager.instance.guiQCost.text);
 		Assert.True(Obj("QublerSkillParent3").activeSelf);
 		Assert.False(Obj("QublerSkillParent1").activeSelf);
+		Run("click Loadout1Button");
+		Assert.True(El("qublerContainer").enabled);
+		Run("click Loadout1Button");
+		Assert.False(El("qublerContainer").enabled);
 	}
 
 	[Fact]

@@ -63,7 +63,10 @@ public class MenuTests : Play
 	public void SettingsToggleMusicAndSoundRollTheCreditsAndClose()
 	{
 		Start("MenuLoader");
-		Run("wait 0.5", "click settingsButton", "wait 2");
+		Run("wait 0.5");
+		Assert.Equal("", Output("click musicOFFButton"));
+		Assert.False(PlayerPrefs.HasKey("Music"));
+		Run("click settingsButton", "wait 2");
 		Assert.Equal(-4.6f, Obj("guiSideBar").transform.position.x, 3);
 		Assert.True(El("settingsButtonDown").enabled);
 		Assert.Contains("volume Music 0" + Environment.NewLine, Output("click musicONButton"));

@@ -81,6 +81,7 @@ public class WorldMapTests : Play
 	{
 		Start("MenuLoader", ("LoadScene", 2), ("MeteorModeUnlocked", 1), ("Qbux", qbux), ("lastSavedMeteorDate1", MinutesAgo(10)));
 		Run("wait 0.5");
+		Assert.Equal("1", Obj("CometText").GetComponentInChildren<TextMesh>().text);
 		TimeSpan first = TimeSpan.Parse(Text("timerLabel"));
 		Run("wait 2");
 		Assert.InRange((first - TimeSpan.Parse(Text("timerLabel"))).TotalSeconds, 1, 3);
