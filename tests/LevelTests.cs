@@ -41,12 +41,10 @@ public class LevelTests : Play
 	{
 		AudioController.SetCategoryVolume("Music", 1);
 		AudioController.SetCategoryVolume("SFX", 1);
-		TextWriter old = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { Start("GridTest", ("World", 1), ("Level", 3)); Run("wait 0.5", "click button1"); } finally { Console.SetOut(old); }
-		Assert.DoesNotContain("volume Music 0", log.ToString());
-		Assert.DoesNotContain("volume SFX 0", log.ToString());
+		Start("GridTest", ("World", 1), ("Level", 3));
+		string log = Output("wait 0.5", "click button1");
+		Assert.DoesNotContain("volume Music 0", log);
+		Assert.DoesNotContain("volume SFX 0", log);
 		Assert.Equal(1, Pref("Music"));
 		Assert.Equal(1, Pref("SFX"));
 	}

@@ -7,15 +7,6 @@ using Xunit;
 
 public class MenuTests : Play
 {
-	static string Output(params string[] lines)
-	{
-		TextWriter old = Console.Out;
-		StringWriter w = new StringWriter();
-		Console.SetOut(w);
-		try { Run(lines); } finally { Console.SetOut(old); }
-		return w.ToString();
-	}
-
 	// A tap on the running mascot, wherever it is now.
 	static string TapMascot()
 	{

@@ -27,6 +27,15 @@ public abstract class Play : IDisposable
 	}
 
 	protected static void Run(params string[] lines) { foreach (string l in lines) Program.Run(l); }
+	/// <summary>Runs the lines and returns what they printed.</summary>
+	protected static string Output(params string[] lines)
+	{
+		TextWriter old = Console.Out;
+		StringWriter w = new StringWriter();
+		Console.SetOut(w);
+		try { Run(lines); } finally { Console.SetOut(old); }
+		return w.ToString();
+	}
 	protected static iGUIElement El(string name, int n = 1) { return Program.Element(name, n); }
 	protected static string Text(string name) { return El(name).label.text; }
 	protected static GameObject Obj(string name) { return Engine.Objects().First(g => g.name == name); }
