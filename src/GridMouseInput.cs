@@ -69,12 +69,13 @@ public class GridMouseInput : MonoBehaviour
 	{
 		GridManager gm = GridManager.instance;
 		QublerSkillUsed = true;
-		if (gm.world == 20)
+		// Only the level's first use is paid here; a later one was re-armed by loadOutReload, which took its 200.
+		if (gm._QubilityUseNumber == 0 && gm.world == 20)
 		{
 			gm.currentCrystalCurrency -= 2;
 			gm.guiQCost.text = gm.currentCrystalCurrency + "/2";
 		}
-		else
+		else if (gm._QubilityUseNumber == 0)
 		{
 			gm.currentQBux -= gm.qublerAbilityCost;
 		}

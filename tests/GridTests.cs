@@ -118,6 +118,7 @@ public class GridTests : Play
 		Assert.Equal(0, gm.currentQBux);
 		Tap(At(6, 6));
 		Assert.True(At(6, 6).revealed);
+		Assert.Equal(0, gm.currentQBux);
 		Assert.Equal(2, gm._QubilityUseNumber);
 	}
 
