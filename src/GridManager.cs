@@ -563,7 +563,7 @@ public class GridManager : MonoBehaviour
         }
 
         //debug Purposes
-        if (Input.GetKeyDown(KeyCode.Alpha0))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.Alpha0))
         {
             ToggleEndScreen(true);
         }
@@ -576,7 +576,7 @@ public class GridManager : MonoBehaviour
                 "easetype", iTween.EaseType.easeOutBack));
         }
 
-        if (Input.GetKeyDown(KeyCode.Alpha9))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.Alpha9))
         {
             PlayerPrefs.DeleteAll();
         }
@@ -588,7 +588,7 @@ public class GridManager : MonoBehaviour
         {
             ToggleTopGUI(false);
         }
-        if(Input.GetKeyDown(KeyCode.J))
+        if(Debug.isDebugBuild && Input.GetKeyDown(KeyCode.J))
 		{
 			PlayerPrefs.SetInt("WorldsUnlocked", 3);
 			
@@ -693,9 +693,8 @@ public class GridManager : MonoBehaviour
                 int currentCD = level;
                 iGUICode_GridTest.getInstance().cometLevelSummary.enabled = true;
                 iGUICode_GridTest.getInstance().cometEndLevelCont.enabled = true;
-                // Awake reads "CometLevel" and adds one, so storing level + 1 here makes the next
-                // meteor run start at level + 2 in Awake terms; changing either side shifts the
-                // numbering.
+                // Stores the next level to play, as the map shows it; the map and the level's
+                // next and replay buttons store one less before loading, since Awake adds one.
                 currentCD += (1);
                 PlayerPrefs.SetInt("CometLevel", currentCD);
                 PlayerPrefs.SetInt("Qbux", currentQBux);

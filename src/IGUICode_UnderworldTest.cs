@@ -113,7 +113,7 @@ public class iGUICode_UnderworldTest : MonoBehaviour {
 	
 	public void webOWButtonRight_Click(iGUIButton caller) {
 		//Move web
-		if(SlideManager.instance.xPos != -45)
+		if(SlideManager.instance.xPos > -45)
 		{
 			print("webgoright");
 			Hashtable hash = iTween.Hash("from",SlideManager.instance.xPos

@@ -90,8 +90,7 @@ PlayerPrefs.SetInt("isAdFreeVersion",1);
 }
 
 /// <summary>
-/// Polls once per frame until the intro ends, then starts the loop; if nothing was playing, this
-/// call runs alongside the one in Start.
+/// Polls once per frame until the intro ends, then starts the loop unless Start already has.
 /// </summary>
 public IEnumerator musicCheck()
 {
@@ -100,7 +99,8 @@ while(AudioController.IsPlaying("MainThemeIntro"))
     yield return null;
 }
 
-AudioController.Play("MainThemeLoop");
+if(!AudioController.IsPlaying("MainThemeLoop"))
+	AudioController.Play("MainThemeLoop");
 
 yield return new WaitForSeconds(0.1f);
 }
@@ -151,6 +151,7 @@ if(sceneNum!=sceneNumCache)
 		}
 
 		iGUICode_MainMenu.getInstance().settingsButton.setEnabled(true);
+		iGUICode_MainMenu.getInstance().playButton.setEnabled(true);
 
 		// Saving the screen on every switch keeps the next launch on the same screen.
 		PlayerPrefs.SetInt("LoadScene",1);

@@ -73,16 +73,14 @@ void Start ()
 		// Trimming must come before the totals below, because it reads the totals from the
 		// previous run and then zeroes level entries above the cutoff.
 		SetWorldStars(1,levelCounts[0]);
-		SetWorldStars(2,levelCounts[0]);
-		SetWorldStars(3,levelCounts[0]);
-		SetWorldStars(4,levelCounts[0]);
+		SetWorldStars(2,levelCounts[1]);
+		SetWorldStars(3,levelCounts[2]);
+		SetWorldStars(4,levelCounts[3]);
 		
-		// Every world uses levelCounts[0] as its level count here, so only that many levels are
-		// summed per world.
 		PlayerPrefs.SetInt("World1_Stars",GetWorldStars(1,levelCounts[0]));
-		PlayerPrefs.SetInt("World2_Stars",GetWorldStars(2,levelCounts[0]));
-		PlayerPrefs.SetInt("World3_Stars",GetWorldStars(3,levelCounts[0]));
-		PlayerPrefs.SetInt("World4_Stars",GetWorldStars(4,levelCounts[0]));
+		PlayerPrefs.SetInt("World2_Stars",GetWorldStars(2,levelCounts[1]));
+		PlayerPrefs.SetInt("World3_Stars",GetWorldStars(3,levelCounts[2]));
+		PlayerPrefs.SetInt("World4_Stars",GetWorldStars(4,levelCounts[3]));
 
 		// A missing key counts as the ad-supported version.
 		if(PlayerPrefs.GetInt("isAdFreeVersion",0)==0)
@@ -105,7 +103,8 @@ void Start ()
 			yield return null;
 		}
 		
-		AudioController.Play("MainThemeLoop");
+		if(!AudioController.IsPlaying("MainThemeLoop"))
+			AudioController.Play("MainThemeLoop");
 		print ("Playing muisic");
 		yield return new WaitForSeconds(0.1f);
 	}
@@ -237,13 +236,13 @@ void Start ()
 	
 	
 	/// <summary>
-	/// Adds up per-level stars for levels 0 to levelCount-1; missing keys count as 0.
+	/// Adds up per-level stars for levels 1 to levelCount; missing keys count as 0.
 	/// </summary>
 	public int GetWorldStars(int worldNum, int levelCount)
 	{
 		int worldTotal = 0;
 		
-		for (int i = 0; i<levelCount; i++)
+		for (int i = 1; i<=levelCount; i++)
 		{
 			worldTotal = worldTotal + PlayerPrefs.GetInt("W"+worldNum+"_L"+i+"_Stars",0);
 		}

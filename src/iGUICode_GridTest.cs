@@ -1093,6 +1093,8 @@ public class iGUICode_GridTest : MonoBehaviour
 				// Comet progress is saved before the reload. Other worlds carry their state only
 				// through PlayerPrefs.
 				DataMaster.instance.SaveDate();
+				// Replays this level: Awake adds one, and a win has already stored the next.
+				PlayerPrefs.SetInt("CometLevel", GridManager.instance.level - 1);
 			}
 
 			PlayerPrefs.SetFloat("AdTimer", GridManager.instance.timerSinceLastAd);

@@ -181,6 +181,8 @@ public class iGUICode_MainMenu : MonoBehaviour
 		
 		MainMenuManager.instance.guiInfoUp.SetActive(false);
 		MainMenuManager.instance.guiInfoDown.SetActive(false);
+		((iGUIElement)infoButton).enabled = false;
+		((iGUIElement)infoButtonOFF).enabled = false;
 		
 	}
 	public static iGUICode_MainMenu getInstance()
@@ -263,6 +265,7 @@ public class iGUICode_MainMenu : MonoBehaviour
 	public void playButton_ClickUp(iGUIButton caller)
 	{
 		((iGUIElement)settingsButton).setEnabled(false);
+		((iGUIElement)playButton).setEnabled(false);
 	StartCoroutine(DelayPlay());
 	
 	}

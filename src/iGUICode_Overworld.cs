@@ -279,7 +279,7 @@ public class iGUICode_Overworld : MonoBehaviour
 		else
 		{
 			loadout1Image.image = SceneManager.instance.loadoutImages[3];
-			((iGUIElement)qublerName).label.text = "Quola (The Revealer)";
+			((iGUIElement)qublerName).label.text = "Qoala (The Revealer)";
 		}
 	}
 	public void SetLoadout()

@@ -36,6 +36,10 @@ public class LevelMapTests : Play
 		for (int i = 0; i < 9; i++) XPos("webOWButtonRight");
 		Assert.Equal(-45f, SlideManager.instance.xPos, 3);
 		Assert.Equal(-40f, XPos("webOWButtonLeft"), 3);
+		Run("click webOWButtonRight", "wait 0.2");
+		float x = XPos("webOWButtonRight");
+		Assert.True(x < -45f);
+		Assert.Equal(x, XPos("webOWButtonRight"));
 
 		Run("click backButton", "wait 0.6");
 		Assert.Equal(2, SceneManager.instance.sceneNum);

@@ -104,7 +104,11 @@ public class LevelTests : Play
 	public void LossOpensTheFailScreenWithoutMetrics()
 	{
 		Start("GridTest", ("World", 1), ("Level", 3));
-		Run("wait 0.5", "send GridManager GameOver 0", "wait 0.1");
+		Run("wait 0.5", "key Alpha0", "key J", "key Alpha9");
+		Assert.False(El("levelSummary").enabled);
+		Assert.Equal(3, Pref("Level"));
+		Assert.Equal(0, Pref("WorldsUnlocked"));
+		Run("send GridManager GameOver 0", "wait 0.1");
 		Assert.True(El("levelSummaryFail").enabled);
 		Assert.Contains("Q1LoseScreen", AudioController.played);
 		Assert.Equal("", Metrics());
@@ -122,6 +126,8 @@ public class LevelTests : Play
 		Run("wait 2.6");
 		Assert.Equal(100, El("levelProgressionLabel").style.fontSize);
 		Assert.Equal("Success", Text("cometsummary_levelInfo"));
+		Run("key Escape", "click replayButton", "wait 0.6");
+		Assert.Equal(5, GridManager.instance.level);
 	}
 
 	[Theory]

@@ -108,6 +108,8 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Console.WriteLine(message == null ? "Null" : message.ToString()); }
 		public static void LogError(object message) { Console.WriteLine("[error] " + message); }
+		// The host runs the game as a release player, not a development build.
+		public static bool isDebugBuild { get { return false; } }
 	}
 
 	public static class PlayerPrefs
