@@ -71,7 +71,7 @@ public class UnderworldManager : MonoBehaviour {
         Vector3 generationPos = new Vector3(4.66f, 0f, 0);
         // The prefab needs a SpriteRenderer; its sprite is replaced with the world-specific
         // background loaded above.
-        GameObject background = (GameObject)Instantiate(Resources.Load("UnderworldBG")) as GameObject;
+        GameObject background = (GameObject)Instantiate(Resources.Load("UnderworldBG"));
         background.transform.position = generationPos;
         background.transform.parent = transform;
         background.GetComponent<SpriteRenderer>().sprite = _backgroundSprite;
@@ -121,7 +121,7 @@ public class UnderworldManager : MonoBehaviour {
         //Instantiate levels at locations
         for (int i = 0; i < levelLocations.Count; i++)
         {
-            GameObject level = (GameObject)Instantiate(Resources.Load("Level"), levelLocations[i].XYZ(0), transform.rotation) as GameObject;
+            GameObject level = (GameObject)Instantiate(Resources.Load("Level"), levelLocations[i].XYZ(0), transform.rotation);
             level.transform.parent = transform;
             // Index is zero-based here, so level 1 reads "LevelLocked_<world>_0". A value of 0
             // means locked, including keys never written.

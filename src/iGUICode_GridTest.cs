@@ -858,7 +858,7 @@ public class iGUICode_GridTest : MonoBehaviour
 		if (GridManager.instance.meteorTimer > 0)
 		{
 			//check cost
-			float qBux = (float)meteorBaseCost + (((float)GridManager.instance.level) * ((float)meteorBaseCost * 0.25f));
+			float qBux = meteorBaseCost + (GridManager.instance.level * (meteorBaseCost * 0.25f));
 			// Mathf.RoundToInt rounds halves to the even number. Level 1 gives 312.5 → 312, and
 			// level 3 gives 437.5 → 438.
 			int roundedQbux = Mathf.RoundToInt(qBux);
@@ -896,7 +896,7 @@ public class iGUICode_GridTest : MonoBehaviour
 		if (GridManager.instance.meteorTimer > 0)
 		{
 			//check cost
-			float qBux = (float)meteorBaseCost + (((float)GridManager.instance.level) * ((float)meteorBaseCost * 0.25f));
+			float qBux = meteorBaseCost + (GridManager.instance.level * (meteorBaseCost * 0.25f));
 			int roundedQbux = Mathf.RoundToInt(qBux);
 
 			useQbuxLabel.label.text = "Spend " + roundedQbux.ToString() + " QBux to unlock next attempt?";
@@ -922,7 +922,7 @@ public class iGUICode_GridTest : MonoBehaviour
 	/// </summary>
 	public void buyCometLevel_ClickUp(iGUIButton caller)
 	{
-		float qBux = (float)meteorBaseCost + (((float)GridManager.instance.level) * ((float)meteorBaseCost * 0.25f));
+		float qBux = meteorBaseCost + (GridManager.instance.level * (meteorBaseCost * 0.25f));
 
 		// If the player is short of QBux, nothing happens and the dialog stays open.
 		if (GridManager.instance.currentQBux >= Mathf.RoundToInt(qBux))
@@ -1383,7 +1383,7 @@ public class iGUICode_GridTest : MonoBehaviour
 		else if (!levelIsTutorial)
 		{
 
-			float qBux = (float)meteorBaseCost + (((float)GridManager.instance.level) * ((float)meteorBaseCost * 0.25f));
+			float qBux = meteorBaseCost + (GridManager.instance.level * (meteorBaseCost * 0.25f));
 			int roundedQbux = Mathf.RoundToInt(qBux);
 
 			// Uses the same price formula as the comet dialogs, for the second dialog label.

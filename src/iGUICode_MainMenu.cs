@@ -152,8 +152,8 @@ public class iGUICode_MainMenu : MonoBehaviour
 		}
 		else
 		{
-			((iGUIElement)buyAdFreeImage).setEnabled(false);
-			((iGUIElement)buyAdFreeButton).setEnabled(false);
+			buyAdFreeImage.setEnabled(false);
+			buyAdFreeButton.setEnabled(false);
 		}
 		
 		
@@ -169,20 +169,20 @@ public class iGUICode_MainMenu : MonoBehaviour
 	public void DisableSettingsButtons()
 	{
 	
-		((iGUIElement)musicONButton).enabled = false;
+		musicONButton.enabled = false;
 		MainMenuManager.instance.guiMusicDown.SetActive(false);
 		MainMenuManager.instance.guiMusicUp.SetActive(false);
-		((iGUIElement)musicOFFButton).enabled = false;
+		musicOFFButton.enabled = false;
 		
 		MainMenuManager.instance.guiSoundDown.SetActive(false);
 		MainMenuManager.instance.guiSoundUp.SetActive(false);
-		((iGUIElement)soundONButton).enabled = false;
-		((iGUIElement)soundOFFButton).enabled = false;
+		soundONButton.enabled = false;
+		soundOFFButton.enabled = false;
 		
 		MainMenuManager.instance.guiInfoUp.SetActive(false);
 		MainMenuManager.instance.guiInfoDown.SetActive(false);
-		((iGUIElement)infoButton).enabled = false;
-		((iGUIElement)infoButtonOFF).enabled = false;
+		infoButton.enabled = false;
+		infoButtonOFF.enabled = false;
 		
 	}
 	public static iGUICode_MainMenu getInstance()
@@ -202,8 +202,8 @@ public class iGUICode_MainMenu : MonoBehaviour
 		// handler next.
 		if (MainMenuManager.instance.musicMuted == true)
 		{
-			((iGUIElement)musicONButton).enabled = false;
-			((iGUIElement)musicOFFButton).enabled = true;
+			musicONButton.enabled = false;
+			musicOFFButton.enabled = true;
 			
 			AudioController.SetCategoryVolume("Music",0);
 			PlayerPrefs.SetInt("Music", 0);
@@ -213,8 +213,8 @@ public class iGUICode_MainMenu : MonoBehaviour
 		}
 		else
 		{
-			((iGUIElement)musicONButton).enabled = true;
-			((iGUIElement)musicOFFButton).enabled = false;
+			musicONButton.enabled = true;
+			musicOFFButton.enabled = false;
 			
 			AudioController.SetCategoryVolume("Music",0.75f);
 			PlayerPrefs.SetInt("Music", 1);
@@ -231,8 +231,8 @@ public class iGUICode_MainMenu : MonoBehaviour
 		
 		if (MainMenuManager.instance.soundMuted == true)
 		{
-			((iGUIElement)soundONButton).enabled = false;
-			((iGUIElement)soundOFFButton).enabled = true;
+			soundONButton.enabled = false;
+			soundOFFButton.enabled = true;
 			
 			AudioController.SetCategoryVolume("SFX",0);
 			PlayerPrefs.SetInt("SFX", 0);
@@ -241,8 +241,8 @@ public class iGUICode_MainMenu : MonoBehaviour
 		}
 		else
 		{
-			((iGUIElement)soundONButton).enabled = true;
-			((iGUIElement)soundOFFButton).enabled = false;
+			soundONButton.enabled = true;
+			soundOFFButton.enabled = false;
 			AudioController.SetCategoryVolume("SFX",1.0f);
 			PlayerPrefs.SetInt("SFX", 1);
 			MainMenuManager.instance.guiSoundDown.SetActive(false);
@@ -256,16 +256,16 @@ public class iGUICode_MainMenu : MonoBehaviour
 	public void ToggleOtherSettingsButton()
 	{
 	
-			((iGUIElement)infoButton).enabled = true;
-			((iGUIElement)infoButtonOFF).enabled = false;
+			infoButton.enabled = true;
+			infoButtonOFF.enabled = false;
 			
 			MainMenuManager.instance.guiInfoUp.SetActive(true);
 			MainMenuManager.instance.guiInfoDown.SetActive(false);
 	}
 	public void playButton_ClickUp(iGUIButton caller)
 	{
-		((iGUIElement)settingsButton).setEnabled(false);
-		((iGUIElement)playButton).setEnabled(false);
+		settingsButton.setEnabled(false);
+		playButton.setEnabled(false);
 	StartCoroutine(DelayPlay());
 	
 	}
@@ -345,24 +345,24 @@ public class iGUICode_MainMenu : MonoBehaviour
 	}
 	public void infoButton_ClickUp(iGUIButton caller)
 	{
-		((iGUIElement)infoButton).enabled = false;
-		((iGUIElement)infoButtonOFF).enabled = true;
+		infoButton.enabled = false;
+		infoButtonOFF.enabled = true;
 		
 		MainMenuManager.instance.guiInfoUp.SetActive(false);
 		MainMenuManager.instance.guiInfoDown.SetActive(true);
 		
-		((iGUIElement)creditsWindow).setEnabled(true);
+		creditsWindow.setEnabled(true);
 		StartCoroutine(itweenDelayCredits());
 	}
 	public void infoButtonOFF_ClickUp(iGUIButton caller)
 	{
-		((iGUIElement)infoButton).enabled = true;
-		((iGUIElement)infoButtonOFF).enabled = false;
+		infoButton.enabled = true;
+		infoButtonOFF.enabled = false;
 		
 		MainMenuManager.instance.guiInfoUp.SetActive(true);
 		MainMenuManager.instance.guiInfoDown.SetActive(false);
 		
-		((iGUIElement)creditsWindow).setEnabled(false);
+		creditsWindow.setEnabled(false);
 		
 	}
 	
@@ -376,9 +376,9 @@ public class iGUICode_MainMenu : MonoBehaviour
 		if (!creditsRolling)
 		{
 		creditsRolling = true;
-		((iGUIElement)creditsCont).moveTo(new Rect(0, -Screen.height, 0.97f, 1.08f), 1f, 35, iTweeniGUI.EaseType.linear);
+		creditsCont.moveTo(new Rect(0, -Screen.height, 0.97f, 1.08f), 1f, 35, iTweeniGUI.EaseType.linear);
 		yield return new WaitForSeconds(36f);
-		((iGUIElement)creditsCont).moveTo(new Rect(0, -6, 0.97f, 1.08f), 0.01f, 0.01f, iTweeniGUI.EaseType.linear);
+		creditsCont.moveTo(new Rect(0, -6, 0.97f, 1.08f), 0.01f, 0.01f, iTweeniGUI.EaseType.linear);
 		creditsRolling = false;
 		}
 	}
@@ -392,7 +392,7 @@ public class iGUICode_MainMenu : MonoBehaviour
 	{
 		AudioController.Play("unlock");
 		MainMenuManager.instance.settingsOpen = true;
-		((iGUIElement)MainMenuManager.instance.settingsButton).enabled = false;
+		MainMenuManager.instance.settingsButton.enabled = false;
 		ToggleMusicButton();
 		ToggleSoundButton();
 		ToggleOtherSettingsButton();
@@ -403,9 +403,9 @@ public class iGUICode_MainMenu : MonoBehaviour
 	{
 		Invoke("DisableSettingsButtons", 0.3f);
 		AudioController.Play("lock");
-		((iGUIElement)creditsWindow).setEnabled(false);
+		creditsWindow.setEnabled(false);
 		MainMenuManager.instance.settingsOpen = false;
-		((iGUIElement)MainMenuManager.instance.settingsButtonDOWN).enabled = false;
+		MainMenuManager.instance.settingsButtonDOWN.enabled = false;
 		iTween.MoveTo(MainMenuManager.instance.guiSideBar, iTween.Hash("x", -6.5f, "time", 1.5f, "onupdate", "myUpdateFunction"));
 		StartCoroutine(DelayButton(MainMenuManager.instance.settingsButton, 0.5f));
 		
@@ -420,20 +420,20 @@ public class iGUICode_MainMenu : MonoBehaviour
 		
 		
 		yield return new WaitForSeconds(delay);
-		((iGUIElement)button).enabled = true;
+		button.enabled = true;
 		
 		yield return new WaitForSeconds(0.25f);
 		Vector2 musicPos = Camera.main.WorldToViewportPoint(MainMenuManager.instance.guiLocMusic.position).XY(); 
-		((iGUIElement)MainMenuManager.instance.musicMuteButton).setPosition(new Vector2( musicPos.x, 1f - musicPos.y));
-		((iGUIElement)MainMenuManager.instance.musicMuteButtonOFF).setPosition(new Vector2( musicPos.x, 1f - musicPos.y));
+		MainMenuManager.instance.musicMuteButton.setPosition(new Vector2( musicPos.x, 1f - musicPos.y));
+		MainMenuManager.instance.musicMuteButtonOFF.setPosition(new Vector2( musicPos.x, 1f - musicPos.y));
 
 		Vector3 soundPos = Camera.main.WorldToViewportPoint(MainMenuManager.instance.guiLocSound.position).XY();
-		((iGUIElement)MainMenuManager.instance.soundMuteButton).setPosition(new Vector2( soundPos.x, 1f - soundPos.y));
-		((iGUIElement)MainMenuManager.instance.soundMuteButtonOFF).setPosition(new Vector2( soundPos.x, 1f - soundPos.y));
+		MainMenuManager.instance.soundMuteButton.setPosition(new Vector2( soundPos.x, 1f - soundPos.y));
+		MainMenuManager.instance.soundMuteButtonOFF.setPosition(new Vector2( soundPos.x, 1f - soundPos.y));
 
 		Vector3 infoPos = Camera.main.WorldToViewportPoint(MainMenuManager.instance.guiLocInfo.position).XY();
-		((iGUIElement)MainMenuManager.instance.infoButton).setPosition(new Vector2( infoPos.x, 1f - infoPos.y));
-		((iGUIElement)MainMenuManager.instance.infoButtonOFF).setPosition(new Vector2( infoPos.x, 1f - infoPos.y));
+		MainMenuManager.instance.infoButton.setPosition(new Vector2( infoPos.x, 1f - infoPos.y));
+		MainMenuManager.instance.infoButtonOFF.setPosition(new Vector2( infoPos.x, 1f - infoPos.y));
 		
 		
 	}
@@ -493,7 +493,7 @@ public class iGUICode_MainMenu : MonoBehaviour
 	}
 	public void closeQuitScreen_ClickUp(iGUIButton caller)
 	{
-		((iGUIElement)quitWindow).setEnabled(false);
+		quitWindow.setEnabled(false);
 	}
 	public void closeGame_ClickUp(iGUIButton caller)
 	{
@@ -513,7 +513,7 @@ public class iGUICode_MainMenu : MonoBehaviour
 	}
 	public void closeRestore_ClickUp(iGUIButton caller)
 	{
-		((iGUIElement)restoreWindow).setEnabled(false);
+		restoreWindow.setEnabled(false);
 	}
 	
 }

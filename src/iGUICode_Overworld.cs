@@ -107,7 +107,7 @@ public class iGUICode_Overworld : MonoBehaviour
 	{
 		// Set here, so any value assigned in the Inspector is overwritten at start.
 		meteorBaseCost = 250f;
-		((iGUIElement)qublerContainer).enabled = false;
+		qublerContainer.enabled = false;
 		// Defaults to 1, so a new save has only the first character unlocked.
 		SceneManager.instance.unlockedQublers = PlayerPrefs.GetInt("UnlockedQublers", 1);
 		SetLoadout();
@@ -119,18 +119,18 @@ public class iGUICode_Overworld : MonoBehaviour
 		
 		
 		
-		((iGUIElement)webUIContainer).setEnabled(true);
+		webUIContainer.setEnabled(true);
 		
-		((iGUIElement)qbuxLabel).label.text = PlayerPrefs.GetInt("Qbux").ToString();
-		((iGUIElement)totalStarCountLabel).label.text = (PlayerPrefs.GetInt("World1_Stars", 0) + PlayerPrefs.GetInt("World2_Stars", 0) + PlayerPrefs.GetInt("World3_Stars", 0)).ToString();
-		((iGUIElement)cometsummary_levelInfo).label.text = GridManager.CometNameGenorator();
+		qbuxLabel.label.text = PlayerPrefs.GetInt("Qbux").ToString();
+		totalStarCountLabel.label.text = (PlayerPrefs.GetInt("World1_Stars", 0) + PlayerPrefs.GetInt("World2_Stars", 0) + PlayerPrefs.GetInt("World3_Stars", 0)).ToString();
+		cometsummary_levelInfo.label.text = GridManager.CometNameGenorator();
 		// Keeps the shown comet level at 1 or more, since starting a run stores the current value
 		// minus one.
 		if (PlayerPrefs.GetInt("CometLevel", 1) < 1)
 		{
 			PlayerPrefs.SetInt("CometLevel", 1);
 		}
-		((iGUIElement)cometLevelNumber).label.text = PlayerPrefs.GetInt("CometLevel", 1).ToString();
+		cometLevelNumber.label.text = PlayerPrefs.GetInt("CometLevel", 1).ToString();
 		if (PlayerPrefs.GetInt("MeteorModeUnlocked", 0).Equals(1))
 		{
 			
@@ -140,9 +140,9 @@ public class iGUICode_Overworld : MonoBehaviour
 			{
 				PlayerPrefs.SetInt("MeteorModeAlreadyUnlocked", 1);
 				
-				((iGUIElement)meteorUnlockedPanel).setPositionAndSize(new Rect(Screen.width, 0.25f, 0.6f, 0.1f));
-				((iGUIElement)meteorUnlockedPanel).setEnabled(true);
-				((iGUIElement)meteorUnlockedPanel).moveTo(new Rect(0 - Screen.width, 0.25f, 0.6f, 0.1f), 5.5f, 1f, iTweeniGUI.EaseType.easeOutExpo);
+				meteorUnlockedPanel.setPositionAndSize(new Rect(Screen.width, 0.25f, 0.6f, 0.1f));
+				meteorUnlockedPanel.setEnabled(true);
+				meteorUnlockedPanel.moveTo(new Rect(0 - Screen.width, 0.25f, 0.6f, 0.1f), 5.5f, 1f, iTweeniGUI.EaseType.easeOutExpo);
 			}
 		}
 		
@@ -161,7 +161,7 @@ public class iGUICode_Overworld : MonoBehaviour
 		
 	IEnumerator BackButton()
 	{
-		((iGUIElement)meteorUnlockedPanel).setEnabled(false);
+		meteorUnlockedPanel.setEnabled(false);
 	
 		AudioController.Play("ButtonPressBack");
 		yield return new WaitForSeconds(0.5f);
@@ -182,10 +182,10 @@ public class iGUICode_Overworld : MonoBehaviour
 			float costNum = (meteorBaseCost + (OverworldManager.instance.meteorlevel * meteorBaseCost * 0.25f));
 			
 			int toSpendAmmount = Mathf.RoundToInt(costNum);
-			((iGUIElement)useQbuxLabel).label.text = "Spend " + toSpendAmmount.ToString() + " QBux to unlock next attempt?";
+			useQbuxLabel.label.text = "Spend " + toSpendAmmount.ToString() + " QBux to unlock next attempt?";
 			AudioController.Play("ButtonLocked");
-			((iGUIElement)areyousureContainer).enabled = true;
-			((iGUIElement)areyousureContainer).moveTo(new Rect(0.5f, 1.4f, 0.8f, 0.61f), 0.5f, iTweeniGUI.EaseType.linear);
+			areyousureContainer.enabled = true;
+			areyousureContainer.moveTo(new Rect(0.5f, 1.4f, 0.8f, 0.61f), 0.5f, iTweeniGUI.EaseType.linear);
 		}
 	}
 	private IEnumerator playComet()
@@ -239,11 +239,11 @@ public class iGUICode_Overworld : MonoBehaviour
 		
 		
 		
-		((iGUIElement)cometLevelSummary).enabled = false;
+		cometLevelSummary.enabled = false;
 		OverworldManager.instance.allowInput = true;
 		OverworldManager.instance.menu_Planets_imgDisplay.gameObject.SetActive(true);
-		((iGUIElement)areyousureContainer).enabled = false;
-		((iGUIElement)areyousureContainer).moveTo(new Rect(0.5f, 0.9f, 0.8f, 0.61f), 0.5f, iTweeniGUI.EaseType.linear);
+		areyousureContainer.enabled = false;
+		areyousureContainer.moveTo(new Rect(0.5f, 0.9f, 0.8f, 0.61f), 0.5f, iTweeniGUI.EaseType.linear);
 		
 		
 	}
@@ -264,22 +264,22 @@ public class iGUICode_Overworld : MonoBehaviour
 		if (slection.Equals(1))
 		{
 			loadout1Image.image = SceneManager.instance.loadoutImages[3];
-			((iGUIElement)qublerName).label.text = "Qoala (The Revealer)";
+			qublerName.label.text = "Qoala (The Revealer)";
 		}
 		else if (slection.Equals(2))
 		{
 			loadout1Image.image = SceneManager.instance.loadoutImages[4];
-			((iGUIElement)qublerName).label.text = "Quincy (The Eater)";
+			qublerName.label.text = "Quincy (The Eater)";
 		}
 		else if (slection.Equals(3))
 		{
 			loadout1Image.image = SceneManager.instance.loadoutImages[5];
-			((iGUIElement)qublerName).label.text = "Quakker(The Freezer)";
+			qublerName.label.text = "Quakker(The Freezer)";
 		}
 		else
 		{
 			loadout1Image.image = SceneManager.instance.loadoutImages[3];
-			((iGUIElement)qublerName).label.text = "Qoala (The Revealer)";
+			qublerName.label.text = "Qoala (The Revealer)";
 		}
 	}
 	public void SetLoadout()
@@ -313,14 +313,14 @@ public class iGUICode_Overworld : MonoBehaviour
 	
 	public void Loadout1Button_ClickUp(iGUIButton caller)
 	{
-		if (!((iGUIElement)qublerContainer).enabled)
+		if (!qublerContainer.enabled)
 		{
-			((iGUIElement)qublerContainer).enabled = true;
+			qublerContainer.enabled = true;
 			AudioController.Play("ButtonPressForward");
 		}
 		else
 		{
-			((iGUIElement)qublerContainer).enabled = false;
+			qublerContainer.enabled = false;
 		}
 		
 	
@@ -329,10 +329,10 @@ public class iGUICode_Overworld : MonoBehaviour
 
 	public void q1Button_ClickUp(iGUIButton caller)
 	{
-		((iGUIElement)Loadout1Button).enabled = true;
+		Loadout1Button.enabled = true;
 		updateLoadout(1);
 		PlayerPrefs.SetInt("QublerLoadout_Slot1", 1);
-		((iGUIElement)qublerContainer).enabled = false;
+		qublerContainer.enabled = false;
 		AudioController.Play("ButtonSelect");
 		
 	}
@@ -341,10 +341,10 @@ public class iGUICode_Overworld : MonoBehaviour
 		// Slot 2 needs at least 2 unlocked and slot 3 at least 3; slot 1 is always selectable.
 		if (SceneManager.instance.unlockedQublers > 1)
 		{
-			((iGUIElement)Loadout1Button).enabled = true;
+			Loadout1Button.enabled = true;
 			updateLoadout(2);
 			PlayerPrefs.SetInt("QublerLoadout_Slot1", 2);
-			((iGUIElement)qublerContainer).enabled = false;
+			qublerContainer.enabled = false;
 			AudioController.Play("ButtonSelect");
 		}
 		else
@@ -356,10 +356,10 @@ public class iGUICode_Overworld : MonoBehaviour
 	{
 		if (SceneManager.instance.unlockedQublers > 2)
 		{
-			((iGUIElement)Loadout1Button).enabled = true;
+			Loadout1Button.enabled = true;
 			updateLoadout(3);
 			PlayerPrefs.SetInt("QublerLoadout_Slot1", 3);
-			((iGUIElement)qublerContainer).enabled = false;
+			qublerContainer.enabled = false;
 			AudioController.Play("ButtonSelect");
 		}
 		else
