@@ -237,7 +237,6 @@ public class GridManager : MonoBehaviour
             isAdFreeVersion = true;
         }
 
-        int needNewAd = PlayerPrefs.GetInt("needNewAd", 0);
         guiShopDown.SetActive(false);
         guiShopUp.SetActive(false);
         guiWebProf.gameObject.SetActive(true);
@@ -534,7 +533,7 @@ public class GridManager : MonoBehaviour
         if (notFlappyBirdTimer > 30f && flappyInterval < 6)
         {
             notFlappyBirdTimer = 0;
-            GameObject fb = Instantiate(fbPrefab, fbSpawn.transform.position, fbPrefab.transform.rotation) as GameObject;
+            Instantiate(fbPrefab, fbSpawn.transform.position, fbPrefab.transform.rotation);
 
         }
 
@@ -690,13 +689,11 @@ public class GridManager : MonoBehaviour
 
             if (world == 20)
             {
-                int currentCD = level;
                 iGUICode_GridTest.getInstance().cometLevelSummary.enabled = true;
                 iGUICode_GridTest.getInstance().cometEndLevelCont.enabled = true;
                 // Stores the next level to play, as the map shows it; the map and the level's
                 // next and replay buttons store one less before loading, since Awake adds one.
-                currentCD += (1);
-                PlayerPrefs.SetInt("CometLevel", currentCD);
+                PlayerPrefs.SetInt("CometLevel", level + 1);
                 PlayerPrefs.SetInt("Qbux", currentQBux);
                 iGUICode_GridTest.getInstance().timerLabel.enabled = true;
                 iGUICode_GridTest.getInstance().cometProgressionEffect();
@@ -891,7 +888,7 @@ public class GridManager : MonoBehaviour
         {
             // scoreEffect[0] belongs to multiplier 2, so the array needs one entry for each
             // multiplier above 1.
-            GameObject fx = Instantiate(scoreEffect[scoreMultiplier - 2], scoreEffectLoc.position, scoreEffectLoc.rotation) as GameObject;
+            Instantiate(scoreEffect[scoreMultiplier - 2], scoreEffectLoc.position, scoreEffectLoc.rotation);
         }
         
     }
@@ -1224,8 +1221,7 @@ public class GridManager : MonoBehaviour
         string prefixNames = prefixVocab[Random.Range(0, prefixVocab.Count)];
         // The upper bound is excluded, so numbers run from 1 to 99998.
         int numbers = Random.Range(1, 99999);
-        string result = ( numbers.ToString() + "-" + prefixNames);
-        return result;
+        return numbers.ToString() + "-" + prefixNames;
 
     }
 

@@ -257,27 +257,25 @@ public class iGUICode_UnderworldTest : MonoBehaviour {
 	{
 		selectedLoadout = slection;
 		
-		iGUIImage i = loadout1Image;
-
 		if(slection.Equals(1))
 		{
 			// Images 3 to 5 are the unlocked Qublers; 1 and 2 are shown for locked slots in
 			// SetLoadout.
-			i.image = SceneManager.instance.loadoutImages[3];
+			loadout1Image.image = SceneManager.instance.loadoutImages[3];
 			qublerName.label.text = "Qoala (The Revealer)";
 		}
 		else if(slection.Equals(2))
 		{
-			i.image = SceneManager.instance.loadoutImages[4];
+			loadout1Image.image = SceneManager.instance.loadoutImages[4];
 			qublerName.label.text = "Quincy (The Eater)";
 		}
 		else if(slection.Equals(3))
 		{
-			i.image = SceneManager.instance.loadoutImages[5];
+			loadout1Image.image = SceneManager.instance.loadoutImages[5];
 			qublerName.label.text = "Quakker(The Freezer)";
 		}
 		else{
-			i.image = SceneManager.instance.loadoutImages[3];
+			loadout1Image.image = SceneManager.instance.loadoutImages[3];
 			qublerName.label.text = "Qoala (The Revealer)";
 		}
 

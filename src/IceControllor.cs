@@ -137,11 +137,6 @@ public class IceControllor : MonoBehaviour {
 
 	public void CrackIcicle(int num)
 	{
-		Hashtable ht = new Hashtable();
-		Vector3 _scale = new Vector3(1f,1f,1f);
-		ht.Add("scale", _scale);
-		ht.Add("oncomplete", "OnComplete");
-		ht.Add("easetype", iTween.EaseType.easeOutBack);
 		if(Icicles[num].GetComponent<SpriteRenderer>().sprite != crackedSprite)
 		{
 			Icicles[num].GetComponent<SpriteRenderer>().sprite = crackedSprite;

@@ -303,7 +303,6 @@ public class MainMenuManager : MonoBehaviour
 	IEnumerator FacebookQublerRunRight(Transform facebookQubler, Vector3 startpoint, Vector3 End, float journeyTime)
 	{
 		Vector3 PosRef = startpoint;
-		float Xdist = Mathf.Abs(startpoint.x - End.x);
 		float Tim = 0f;
 		
 		while (Tim < journeyTime)
@@ -322,7 +321,6 @@ public class MainMenuManager : MonoBehaviour
 	IEnumerator FacebookQublerRunLeft(Transform facebookQubler, Vector3 startpoint, Vector3 End, float journeyTime)
 	{
 		Vector3 PosRef = startpoint;
-		float Xdist = Mathf.Abs(startpoint.x - End.x);
 		float Tim = 0f;
 		
 		while (Tim < journeyTime)

@@ -208,39 +208,26 @@ public void GenorateShopList(int catorgory)
 	{
 
 	///Subsection1
-		ShopItem item = new ShopItem(11,"Hat1","MadHat",null,false,544,1);
-		itemList.Add(item);
-		ShopItem item2 = new ShopItem(12,"Hat2","not a hat",null,false,633,1);
-		itemList.Add(item2);
-		ShopItem item3 = new ShopItem(13,"Hat3","Helmet really",null,false,5474,1);
-		itemList.Add(item3);
-		ShopItem item4 = new ShopItem(14,"Hat4","ok Hat",null,false,345,1);
-		itemList.Add(item4);
-		ShopItem item5 = new ShopItem(15,"Hat5","MadderHat",null,false,45,1);
-		itemList.Add(item5);
+		itemList.Add(new ShopItem(11,"Hat1","MadHat",null,false,544,1));
+		itemList.Add(new ShopItem(12,"Hat2","not a hat",null,false,633,1));
+		itemList.Add(new ShopItem(13,"Hat3","Helmet really",null,false,5474,1));
+		itemList.Add(new ShopItem(14,"Hat4","ok Hat",null,false,345,1));
+		itemList.Add(new ShopItem(15,"Hat5","MadderHat",null,false,45,1));
 	}
 	else if(catorgory.Equals(2))
 	{
-		ShopItem item = new ShopItem(21,"Feet1","Mad Shoes",null,false,20,1);
-		itemList.Add(item);
-		ShopItem item2 = new ShopItem(22,"Feet2","faster shoes",null,false,444,1);
-		itemList.Add(item2);
-		ShopItem item3 = new ShopItem(23,"Feet3","Helmet really",null,false,500,1);
-		itemList.Add(item3);
+		itemList.Add(new ShopItem(21,"Feet1","Mad Shoes",null,false,20,1));
+		itemList.Add(new ShopItem(22,"Feet2","faster shoes",null,false,444,1));
+		itemList.Add(new ShopItem(23,"Feet3","Helmet really",null,false,500,1));
 
 	}else if(catorgory.Equals(3))
 	{
 		///Subsection1
-		ShopItem item = new ShopItem(31,"Hat1","MadHat",null,false,544,1);
-		itemList.Add(item);
-		ShopItem item2 = new ShopItem(32,"Hat2","not a hat",null,false,633,1);
-		itemList.Add(item2);
-		ShopItem item3 = new ShopItem(33,"Hat3","Helmet really",null,false,5474,1);
-		itemList.Add(item3);
-		ShopItem item4 = new ShopItem(34,"Hat4","ok Hat",null,false,345,1);
-		itemList.Add(item4);
-		ShopItem item5 = new ShopItem(35,"Hat5","MadderHat",null,false,45,1);
-		itemList.Add(item5);
+		itemList.Add(new ShopItem(31,"Hat1","MadHat",null,false,544,1));
+		itemList.Add(new ShopItem(32,"Hat2","not a hat",null,false,633,1));
+		itemList.Add(new ShopItem(33,"Hat3","Helmet really",null,false,5474,1));
+		itemList.Add(new ShopItem(34,"Hat4","ok Hat",null,false,345,1));
+		itemList.Add(new ShopItem(35,"Hat5","MadderHat",null,false,45,1));
 	}
 
 }

@@ -878,10 +878,9 @@ public class iGUICode_GridTest : MonoBehaviour
 		else
 		{
 			DataMaster.instance.SaveDate();
-			int tempComentNo = GridManager.instance.level;
 			// CometLevel set to the current level means the reloaded scene plays the next comet
 			// level.
-			PlayerPrefs.SetInt("CometLevel", tempComentNo);
+			PlayerPrefs.SetInt("CometLevel", GridManager.instance.level);
 			//reload the scene
 			Application.LoadLevel("GridTest");
 		}
@@ -908,9 +907,8 @@ public class iGUICode_GridTest : MonoBehaviour
 		else
 		{
 			DataMaster.instance.SaveDate();
-			int tempComentNo = GridManager.instance.level;
 			// level - 1 reloads the same comet level, compared with level for "next".
-			PlayerPrefs.SetInt("CometLevel", tempComentNo - 1);
+			PlayerPrefs.SetInt("CometLevel", GridManager.instance.level - 1);
 			//reload the scene
 			Application.LoadLevel("GridTest");
 		}
@@ -942,15 +940,13 @@ public class iGUICode_GridTest : MonoBehaviour
 			// from playNextComet.
 			if (chacheComet)
 			{
-				int tempComentNo = GridManager.instance.level;
-				PlayerPrefs.SetInt("CometLevel", tempComentNo - 1);
+				PlayerPrefs.SetInt("CometLevel", GridManager.instance.level - 1);
 				//reload the scene
 				Application.LoadLevel("GridTest");
 			}
 			else
 			{
-				int tempComentNo = GridManager.instance.level;
-				PlayerPrefs.SetInt("CometLevel", tempComentNo);
+				PlayerPrefs.SetInt("CometLevel", GridManager.instance.level);
 				//reload the scene
 				Application.LoadLevel("GridTest");
 			}

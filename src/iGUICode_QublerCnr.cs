@@ -109,7 +109,7 @@ public class iGUICode_QublerCnr : MonoBehaviour {
 		ShopInterface.instance.GenorateShopList (cat);
 		ShopInterface.instance.RefreshShopItems ();
 		// A tiny empty container is appended after the items, placed last in the list.
-		iGUIContainer container = listBox1.addElement<iGUIContainer>(new Rect (0, 0, 0.01f, 0.01f));
+		listBox1.addElement<iGUIContainer>(new Rect (0, 0, 0.01f, 0.01f));
 	}
 
 	public void cat1Button_Click(iGUIButton caller) {
