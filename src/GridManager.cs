@@ -732,10 +732,9 @@ public class GridManager : MonoBehaviour
                 }
                 else
                 {
-                    // Holds the required total, not the remainder. Example: level 4 with 5 stars
-                    // shows "5/8".
-                    int starsLeft = ((level + 1) * 2) - 2;
-                    iGUICode_GridTest.getInstance().moreStarsLabel.label.text = starSum.ToString() + "/" + starsLeft.ToString();
+                    // Example: level 4 with 5 stars shows "5/8".
+                    int starsNeeded = ((level + 1) * 2) - 2;
+                    iGUICode_GridTest.getInstance().moreStarsLabel.label.text = starSum.ToString() + "/" + starsNeeded.ToString();
                     iGUICode_GridTest.getInstance().playNext.setEnabled(false);
                     iGUICode_GridTest.getInstance().nextLeveImage.setEnabled(false);
                     iGUICode_GridTest.getInstance().moreStarsImage.setEnabled(true);
@@ -953,13 +952,13 @@ public class GridManager : MonoBehaviour
         Transform[] childs = teleportEffect.GetComponentsInChildren<Transform>();
         // Puts the teleport effect at sorting order 100 so it draws above the grid sprites.
         foreach (Transform c in childs) { c.gameObject.renderer.sortingOrder = 100; }
-        float T = 0f;
+        float elapsed = 0f;
         StartCoroutine(SpriteEffects.SpriteFadeIn(qublerAbilitySprite, 3f));
         // Waits 2 seconds, shorter than the 3-second fade, and then turns the loadout and ship
         // buttons back on.
-        while (T < 2f)
+        while (elapsed < 2f)
         {
-            T += Time.deltaTime;
+            elapsed += Time.deltaTime;
 
             yield return null;
         }
@@ -1038,22 +1037,22 @@ public class GridManager : MonoBehaviour
     void EnableGUICrystals()
     {
         // Crystals that count are the found ones less the found qubloids.
-        int onColumn = (foundCrystals - foundQubloids);
+        int countingCrystals = (foundCrystals - foundQubloids);
 
         for (int xy = 0; xy < totalCrystals; xy++)
         {
             guiCrystals[xy].image = crystalOFF;
         }
 
-        // Found crystals with index up to onColumn are shown as available and the rest as
-        // unavailable. The second check overrides the first at index onColumn, so exactly onColumn
-        // crystals end up available.
+        // Found crystals with index up to countingCrystals are shown as available and the rest as
+        // unavailable. The second check overrides the first at index countingCrystals, so exactly
+        // countingCrystals crystals end up available.
         for (int z = 0; z < foundCrystals; z++)
         {
-            if (z <= onColumn)
+            if (z <= countingCrystals)
                 guiCrystals[z].image = crystalAvailable;
 
-            if(z > (onColumn - 1) && z <= (foundCrystals-1))
+            if(z > (countingCrystals - 1) && z <= (foundCrystals-1))
                 guiCrystals[z].image = crystalUnavailable;
         }
     }
@@ -1064,7 +1063,7 @@ public class GridManager : MonoBehaviour
     /// </summary>
     void EnableGUIStars()
     {
-        int onColumn = foundCrystals - foundQubloids;
+        int countingCrystals = foundCrystals - foundQubloids;
         earnedStars = 0;
 
         // Uses else-if, so two stars with the same threshold update only the first one.
@@ -1072,21 +1071,21 @@ public class GridManager : MonoBehaviour
         {
             if(z == star1Amount)
             {
-                if (z <= onColumn)
+                if (z <= countingCrystals)
                     iGUICode_GridTest.getInstance().topGuiStar1.image = StarON;
                 else
                     iGUICode_GridTest.getInstance().topGuiStar1.image = StarOFF;
             }
             else if (z == star2Amount)
             {
-                if (z <= onColumn)
+                if (z <= countingCrystals)
                     iGUICode_GridTest.getInstance().topGuiStar2.image = StarON;
                 else
                     iGUICode_GridTest.getInstance().topGuiStar2.image = StarOFF;
             }
             else if (z == star3Amount)
             {
-                if (z <= onColumn)
+                if (z <= countingCrystals)
                     iGUICode_GridTest.getInstance().topGuiStar3.image = StarON;
                 else
                     iGUICode_GridTest.getInstance().topGuiStar3.image = StarOFF;

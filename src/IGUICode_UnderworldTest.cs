@@ -284,21 +284,21 @@ public class iGUICode_UnderworldTest : MonoBehaviour {
 	public void SetLoadout()
 	{
 		// Counts other than 1 to 3 leave the slot images unchanged.
-		int s = SceneManager.instance.unlockedQublers;
+		int unlockedQubs = SceneManager.instance.unlockedQublers;
 
-		if(s.Equals(1))
+		if(unlockedQubs.Equals(1))
 		{
 			q1Image.image = SceneManager.instance.loadoutImages[3];
 			q2Image.image = SceneManager.instance.loadoutImages[1];
 			q3Image.image = SceneManager.instance.loadoutImages[2];
 		}
-		else if(s.Equals(2))
+		else if(unlockedQubs.Equals(2))
 		{
 			q1Image.image = SceneManager.instance.loadoutImages[3];
 			q2Image.image = SceneManager.instance.loadoutImages[4];
 			q3Image.image = SceneManager.instance.loadoutImages[2];
 		}
-		else if(s.Equals(3))
+		else if(unlockedQubs.Equals(3))
 		{
 			q1Image.image = SceneManager.instance.loadoutImages[3];
 			q2Image.image = SceneManager.instance.loadoutImages[4];

@@ -244,10 +244,10 @@ public class MainMenuManager : MonoBehaviour
 			playbuttonSprite.transform.parent = playButtonAttachmentObj.transform.parent.transform.parent;
 			qublerHoldingAnimator.SetInteger("Cycle", 1);
 			yield return new WaitForSeconds(Random.Range(5,10));
-			// Upper bound is exclusive, so N is 1 or 2.
-			int N = Random.Range(1,3);
+			// Upper bound is exclusive, so cycle is 1 or 2.
+			int cycle = Random.Range(1,3);
 
-			switch(N)
+			switch(cycle)
 			{
 				case 1:
 					qublerHoldingAnimator.SetInteger("Cycle", 2);

@@ -188,8 +188,8 @@ public class OverworldManager : MonoBehaviour {
 					// Cost rises by a quarter of the base each level: level 1 costs 250 + 62.5 =
 					// 312.5, shown as 312 (round half to even).
 					float cost = meteorBaseCost+(meteorlevel*(meteorBaseCost*0.25f));
-					int costx = Mathf.RoundToInt(cost);
-					iGUICode_Overworld.getInstance().useQbuxLabel.label.text = "Spend " + costx + " QBux to unlock next attempt?";
+					int roundedCost = Mathf.RoundToInt(cost);
+					iGUICode_Overworld.getInstance().useQbuxLabel.label.text = "Spend " + roundedCost + " QBux to unlock next attempt?";
 					iGUICode_Overworld.getInstance().cometLevelSummary.enabled = true;
 					menu_Planets_imgDisplay.gameObject.SetActive(false);
 					// Turns off the OnGUI world buttons while the purchase summary is open.

@@ -268,8 +268,8 @@ public void SetWorldStars(int worldNum, int levelCount)
 	
 	// Integer division happens before the float conversion, so 7 stars give 3, not 3.5; clears is
 	// then 4.
-	float starCount = worldTotal/2;
-	int clears = Mathf.FloorToInt(starCount)+1;
+	float halfStars = worldTotal/2;
+	int clears = Mathf.FloorToInt(halfStars)+1;
 	
 	for(int i =0; i<levelCount;i++)
 	{

@@ -256,8 +256,8 @@ void Start ()
 		
 		// Integer division happens before the float conversion: 7 stars give 3 and clears is 4, so
 		// levels 5 and up are zeroed.
-		float starCount = worldTotal/2;
-		int clears = Mathf.FloorToInt(starCount)+1;
+		float halfStars = worldTotal/2;
+		int clears = Mathf.FloorToInt(halfStars)+1;
 		
 		for(int i =0; i<levelCount;i++)
 		{

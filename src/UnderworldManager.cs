@@ -125,9 +125,9 @@ public class UnderworldManager : MonoBehaviour {
             level.transform.parent = transform;
             // Index is zero-based here, so level 1 reads "LevelLocked_<world>_0". A value of 0
             // means locked, including keys never written.
-            int levelIsLocked = PlayerPrefs.GetInt("LevelLocked_" + planetNumber + "_" + i);
+            int levelUnlocked = PlayerPrefs.GetInt("LevelLocked_" + planetNumber + "_" + i);
 
-            if (levelIsLocked.Equals(0))
+            if (levelUnlocked.Equals(0))
                 level.GetComponent<SpriteRenderer>().sprite = _levelBaseLocked;
             else
                 level.GetComponent<SpriteRenderer>().sprite = _levelBase;
@@ -191,10 +191,10 @@ public class UnderworldManager : MonoBehaviour {
                 star3.image = starON;
         }
 
-        OreInfo o = LevelGenerator.GetOreInfo(planetNumber, levelSelected);
+        OreInfo ore = LevelGenerator.GetOreInfo(planetNumber, levelSelected);
 
         // Example: an ore with conversion 3 shows as "<name> (3X)".
-        iGUICode_UnderworldTest.getInstance().oreInfo.label.text = o.Name + " (" + o.QbuxConversion + "X)";
+        iGUICode_UnderworldTest.getInstance().oreInfo.label.text = ore.Name + " (" + ore.QbuxConversion + "X)";
 
         PlayerPrefs.SetInt("Level", levelNum);
 

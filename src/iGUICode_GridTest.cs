@@ -812,8 +812,8 @@ public class iGUICode_GridTest : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.5f);
 
-		int wUn = PlayerPrefs.GetInt("WorldsUnlocked", 0);
-		Debug.Log(wUn);
+		int worldsUnlocked = PlayerPrefs.GetInt("WorldsUnlocked", 0);
+		Debug.Log(worldsUnlocked);
 
 		// On the world's last level the player goes to the comic the first time, when the
 		// "Comic<world>" flag is 0, and to the hub after that.
@@ -1647,22 +1647,22 @@ public class iGUICode_GridTest : MonoBehaviour
 	/// </summary>
 	public void SetLoadout()
 	{
-		int temp = GridManager.instance.unlockedQublers;
+		int unlockedQubs = GridManager.instance.unlockedQublers;
 
 		// Only counts 1 to 3 are handled. Any other count leaves the images as they are.
-		if (temp.Equals(1))
+		if (unlockedQubs.Equals(1))
 		{
 			q1Image.image = GridManager.instance.loadouts[3];
 			q2Image.image = GridManager.instance.loadouts[1];
 			q3Image.image = GridManager.instance.loadouts[2];
 		}
-		else if (temp.Equals(2))
+		else if (unlockedQubs.Equals(2))
 		{
 			q1Image.image = GridManager.instance.loadouts[3];
 			q2Image.image = GridManager.instance.loadouts[4];
 			q3Image.image = GridManager.instance.loadouts[2];
 		}
-		else if (temp.Equals(3))
+		else if (unlockedQubs.Equals(3))
 		{
 			q1Image.image = GridManager.instance.loadouts[3];
 			q2Image.image = GridManager.instance.loadouts[4];

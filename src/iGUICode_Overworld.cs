@@ -195,9 +195,9 @@ public class iGUICode_Overworld : MonoBehaviour
 		
 		AudioController.Play("ButtonPressForward");
 		PlayerPrefs.SetInt("World", 20);
-		int cl = PlayerPrefs.GetInt("CometLevel", 1);
+		int cometLevel = PlayerPrefs.GetInt("CometLevel", 1);
 		// Stored one lower before loading the level.
-		PlayerPrefs.SetInt("CometLevel", cl - 1);
+		PlayerPrefs.SetInt("CometLevel", cometLevel - 1);
 		OverworldManager.instance.ResetMeteor();
 		
 		
@@ -220,8 +220,8 @@ public class iGUICode_Overworld : MonoBehaviour
 			
 			AudioController.Play("ButtonPressForward");
 			PlayerPrefs.SetInt("World", 20);
-			int cl = PlayerPrefs.GetInt("CometLevel", 1);
-			PlayerPrefs.SetInt("CometLevel", cl - 1);
+			int cometLevel = PlayerPrefs.GetInt("CometLevel", 1);
+			PlayerPrefs.SetInt("CometLevel", cometLevel - 1);
 			OverworldManager.instance.ResetMeteor();
 			StartCoroutine(buyCometLevelDelay());
 		}

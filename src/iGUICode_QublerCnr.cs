@@ -37,9 +37,9 @@ public class iGUICode_QublerCnr : MonoBehaviour {
 				ShopInterface.instance.currentQBux -= ShopInterface.instance.itemList[i].itemCost;
 				PlayerPrefs.SetInt("Qbux", ShopInterface.instance.currentQBux);
 				ShopInterface.instance.itemList[i].itemOwned = true;
-				iGUIButton[] GUIButton;
-				GUIButton = ShopInterface.instance.itemObjectList[i].GetComponentsInChildren<iGUIButton>();
-				foreach (var button in GUIButton)
+				iGUIButton[] buttons;
+				buttons = ShopInterface.instance.itemObjectList[i].GetComponentsInChildren<iGUIButton>();
+				foreach (var button in buttons)
 				{
 					if(button.variableName.Equals("buyButton"))
 					{
@@ -56,41 +56,41 @@ public class iGUICode_QublerCnr : MonoBehaviour {
 	}
 
 	public void equipButton_Click(iGUIButton caller) {
-		ShopInterface instance = ShopInterface.instance;
+		ShopInterface shop = ShopInterface.instance;
 
-		for(int j = 0; j < instance.itemObjectList.Count ; j++)
+		for(int j = 0; j < shop.itemObjectList.Count ; j++)
 		{
-			if(instance.itemObjectList[j] == caller.transform.parent.gameObject && instance.itemList[j].itemOwned)
+			if(shop.itemObjectList[j] == caller.transform.parent.gameObject && shop.itemList[j].itemOwned)
 			{
 				//Equip item
-				if(!instance.itemList[j].itemEquipped.Equals(instance.currentQublerNumber))
+				if(!shop.itemList[j].itemEquipped.Equals(shop.currentQublerNumber))
 				{
-					iGUIImage[] GUIImage;
-					GUIImage = ShopInterface.instance.itemObjectList[j].GetComponentsInChildren<iGUIImage>();
-					foreach (var image in GUIImage)
+					iGUIImage[] images;
+					images = ShopInterface.instance.itemObjectList[j].GetComponentsInChildren<iGUIImage>();
+					foreach (var image in images)
 					{
 						if(image.variableName.Equals("equipIcon"))
 						{
 							image.image = ShopInterface.instance.equipTexture[1];
-							instance.itemList[j].itemEquipped = instance.currentQublerNumber;
+							shop.itemList[j].itemEquipped = shop.currentQublerNumber;
 							// The saved value is the Qubler number, so equipping again for another
 							// Qubler overwrites it.
-							PlayerPrefs.SetInt("itemIDEquppied" + instance.itemList[j].itemID ,instance.currentQublerNumber);
+							PlayerPrefs.SetInt("itemIDEquppied" + shop.itemList[j].itemID ,shop.currentQublerNumber);
 						}
 					}
 				}
 				//UnEquip item
 				else
 				{
-					iGUIImage[] GUIImage;
-					GUIImage = ShopInterface.instance.itemObjectList[j].GetComponentsInChildren<iGUIImage>();
-					foreach (var image in GUIImage)
+					iGUIImage[] images;
+					images = ShopInterface.instance.itemObjectList[j].GetComponentsInChildren<iGUIImage>();
+					foreach (var image in images)
 					{
 						if(image.variableName.Equals("equipIcon"))
 						{
 							image.image = ShopInterface.instance.equipTexture[0];
-							instance.itemList[j].itemEquipped = 0;
-							PlayerPrefs.SetInt("itemIDEquppied" + instance.itemList[j].itemID ,0);
+							shop.itemList[j].itemEquipped = 0;
+							PlayerPrefs.SetInt("itemIDEquppied" + shop.itemList[j].itemID ,0);
 						}
 					}
 				}
