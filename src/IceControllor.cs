@@ -44,9 +44,9 @@ public class IceControllor : MonoBehaviour {
 			}
 		} else {
 			// Set Up cracking sequence
-			crackCount = new int[8];
-			crackCountMax = new int[8];
-			dropCount = new int[8];
+			crackCount = new int[GridSpawn.Columns];
+			crackCountMax = new int[GridSpawn.Columns];
+			dropCount = new int[GridSpawn.Columns];
 			for(int i = 0; i < crackCountMax.Length; i++)
 			{
 				// Upper bound is exclusive, so each column needs 1 to 3 cracks.
@@ -74,7 +74,7 @@ public class IceControllor : MonoBehaviour {
 		{
 			currentTapCount++;
 			DropIcicles();
-			crackCount[Random.Range(0, 8)]++;
+			crackCount[Random.Range(0, GridSpawn.Columns)]++;
 			// Drop runs before the crack check, so a freshly cracked icicle never falls on the tap
 			// that cracked it.
 			CheckIcicleCount();
@@ -85,13 +85,13 @@ public class IceControllor : MonoBehaviour {
 	{
 		currentTapCount++;
 		DropIcicles();
-		crackCount[Random.Range(0, 8)]++;
+		crackCount[Random.Range(0, GridSpawn.Columns)]++;
 		CheckIcicleCount();
 	}
 
 	void CheckIcicleCount()
 	{
-		for(int i = 0; i< 8; i++)
+		for(int i = 0; i < GridSpawn.Columns; i++)
 		{
 			// Equality, not >=, so CrackIcicle fires only on the tap that reaches the threshold;
 			// later taps push the count past it.
@@ -104,7 +104,7 @@ public class IceControllor : MonoBehaviour {
 
 	void DropIcicles()
 	{
-		for(int i = 0; i < 8; i++)
+		for(int i = 0; i < GridSpawn.Columns; i++)
 		{
 			if(Icicles[i].GetComponent<SpriteRenderer>().sprite == crackedSprite && Icicles[i].activeSelf)
 			{
@@ -152,19 +152,19 @@ public class IceControllor : MonoBehaviour {
 			iTween.ScaleTo(IcicleWarning[num], iTween.Hash("scale", new Vector3(1,1,1),  "time", 0.5f, "onupdate", "myUpdateFunction", "looptype", iTween.LoopType.pingPong, "easetype", iTween.EaseType.linear));
 		}
 	}
-	IEnumerator iceEffects(GameObject whoMe, int num)
+	IEnumerator iceEffects(GameObject bottom, int num)
 	{
 		// Waits a frame so the newly enabled bottom piece is active before it is moved.
 		yield return null;
-		Vector3 yPos = GridSpawn.Instance.ColumnCheck(num);
+		Vector3 landing = GridSpawn.Instance.ColumnCheck(num);
 		// Fall time grows with distance below y = 8; a landing at y = 0 takes 8 * 0.105 = 0.84 s.
-		float speed = (8-yPos.y)* 0.105f;
-		iTween.MoveTo(IciclesBottoms[num], iTween.Hash("y", yPos.y, "time", speed, "onupdate", "myUpdateFunction", "easeType", "linear"));
-		yield return new WaitForSeconds(speed);
-		GameObject iceEffectOb = Instantiate(iceEffect, yPos, transform.rotation) as GameObject;
+		float fallTime = (8-landing.y)* 0.105f;
+		iTween.MoveTo(IciclesBottoms[num], iTween.Hash("y", landing.y, "time", fallTime, "onupdate", "myUpdateFunction", "easeType", "linear"));
+		yield return new WaitForSeconds(fallTime);
+		GameObject iceEffectOb = Instantiate(iceEffect, landing, transform.rotation) as GameObject;
 		iceEffectOb.GetComponent<Renderer>().sortingLayerID = 25;
 		AudioController.Play("icesmash");
-		whoMe.SetActive(false);
+		bottom.SetActive(false);
 	}
 
 }
