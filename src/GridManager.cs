@@ -403,9 +403,8 @@ public class GridManager : MonoBehaviour
         cameraHeight = 9f / aspect;
         Camera.main.orthographicSize = cameraHeight / 2;
 
-        // Screen.height - Screen.height is 0, so the base image is pinned to the bottom centre of
-        // the screen.
-        guiBaseImage.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height - Screen.height, 10));
+        // Pins the base image to the bottom centre of the screen.
+        guiBaseImage.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, 0, 10));
 
         if (Camera.main.aspect == (9f / 16f))
         {

@@ -119,7 +119,7 @@ public class iGUICode_UnderworldTest : MonoBehaviour {
 			Hashtable hash = iTween.Hash("from",SlideManager.instance.xPos
 			, "to",SlideManager.instance.xPos-5
 			, "time",0.5f
-			, "onupdate",("changeXpos")
+			, "onupdate","changeXpos"
 			, "easetype",iTween.EaseType.linear
 			);
 			
@@ -134,7 +134,7 @@ public class iGUICode_UnderworldTest : MonoBehaviour {
 			Hashtable hash = iTween.Hash("from",SlideManager.instance.xPos
 				, "to",SlideManager.instance.xPos+5
 				, "time",0.5f
-				, "onupdate",("changeXpos")
+				, "onupdate","changeXpos"
 				);
 			
 			iTween.ValueTo(this.gameObject, hash);

@@ -145,7 +145,7 @@ public class OverworldAdjuster : MonoBehaviour {
 		{
 			// With unlockedWorlds 1, the colors are white, white, black, black, or white, black,
 			// black, black when a completion is pending, so fadeWorldIN can reveal that world.
-			if( (unlockedWorlds < i) )
+			if(unlockedWorlds < i)
 			{
 				worldColor[i] = Color.black;
 			}

@@ -10,11 +10,11 @@ public class ProffyHints : MonoBehaviour {
 	void Start ()
 	{
 		
-		float cameraAspect = UnityEngine.Camera.main.aspect;
+		float cameraAspect = Camera.main.aspect;
 		// Fixes the visible width at 9 world units: orthographicSize is half the height, and
 		// height = width / aspect.
 		cameraHeight = 9f/cameraAspect;
-		UnityEngine.Camera.main.orthographicSize = cameraHeight/2;
+		Camera.main.orthographicSize = cameraHeight/2;
 
         // The label is updated only when the ADScene GUI exists, so this script also works in
         // scenes without it.

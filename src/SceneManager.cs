@@ -276,7 +276,7 @@ public void SetWorldStars(int worldNum, int levelCount)
 	
 		// Clears levels whose index is above clears, so with 7 stars, levels 5 and up are reset to
 		// 0 and levels 0 to 4 are kept.
-		if((i)>clears)
+		if(i>clears)
 		{
 			PlayerPrefs.SetInt("W"+worldNum+"_L"+i+"_Stars",0);
 		}

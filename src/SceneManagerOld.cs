@@ -262,7 +262,7 @@ void Start ()
 		for(int i =0; i<levelCount;i++)
 		{
 			
-			if((i)>clears)
+			if(i>clears)
 			{
 				PlayerPrefs.SetInt("W"+worldNum+"_L"+i+"_Stars",0);
 			}

@@ -478,8 +478,8 @@ public class iGUICode_GridTest : MonoBehaviour
 		meteorBaseCost = 250.0f;
 
 
-		// Stores the label's designed font size. cometProgressionEffect uses it both as the size
-		// to shrink from and as the amount to grow back by.
+		// Stores the label's designed font size. cometProgressionEffect shrinks from it and
+		// cometProFontTweenBack springs back to it.
 		cometProgressionFontSize = getInstance().levelProgressionLabel.style.fontSize;
 
 
@@ -1146,7 +1146,7 @@ public class iGUICode_GridTest : MonoBehaviour
 
 	public void topMeteorButton_ClickUp(iGUIButton caller)
 	{
-		UnityEngine.Debug.Log("MEtero load");
+		Debug.Log("MEtero load");
 		PlayerPrefs.SetInt("LoadScene", 2);
 
 		Application.LoadLevel("LoadSceneUW");
@@ -1509,7 +1509,7 @@ public class iGUICode_GridTest : MonoBehaviour
 
 
 	/// <summary>
-	/// Called through Invoke from Start. This is the only path shown that sets the ability cost.
+	/// Called through Invoke from Start. It sets the ability cost for the level's start.
 	/// </summary>
 	public void initialLoadoutUpdate()
 	{
