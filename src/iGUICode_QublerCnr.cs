@@ -66,12 +66,12 @@ public class iGUICode_QublerCnr : MonoBehaviour {
 				if(!shop.itemList[j].itemEquipped.Equals(shop.currentQublerNumber))
 				{
 					iGUIImage[] images;
-					images = ShopInterface.instance.itemObjectList[j].GetComponentsInChildren<iGUIImage>();
+					images = shop.itemObjectList[j].GetComponentsInChildren<iGUIImage>();
 					foreach (var image in images)
 					{
 						if(image.variableName.Equals("equipIcon"))
 						{
-							image.image = ShopInterface.instance.equipTexture[1];
+							image.image = shop.equipTexture[1];
 							shop.itemList[j].itemEquipped = shop.currentQublerNumber;
 							// The saved value is the Qubler number, so equipping again for another
 							// Qubler overwrites it.
@@ -83,12 +83,12 @@ public class iGUICode_QublerCnr : MonoBehaviour {
 				else
 				{
 					iGUIImage[] images;
-					images = ShopInterface.instance.itemObjectList[j].GetComponentsInChildren<iGUIImage>();
+					images = shop.itemObjectList[j].GetComponentsInChildren<iGUIImage>();
 					foreach (var image in images)
 					{
 						if(image.variableName.Equals("equipIcon"))
 						{
-							image.image = ShopInterface.instance.equipTexture[0];
+							image.image = shop.equipTexture[0];
 							shop.itemList[j].itemEquipped = 0;
 							PlayerPrefs.SetInt("itemIDEquppied" + shop.itemList[j].itemID ,0);
 						}
